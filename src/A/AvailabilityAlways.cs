@@ -1,0 +1,18 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace A
+{
+    /// <summary>
+    /// Availability always enabled
+    /// </summary>
+    internal class AvailabilityAlways : IExternalCommandAvailability
+    {
+        /// <inheritdoc/>
+        public bool IsCommandAvailable(UIApplication applicationData, CategorySet selectedCategories)
+        {
+            // Returns true even when no document is open.
+            return true;
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.UI;
+using System;
+using System.Diagnostics;
+using Autodesk.Revit.DB;
+using zalrator.AppLoader.Services;
+
+namespace zalrator.AppLoader.Command.Internal
+{
+    [Transaction(TransactionMode.ReadOnly)]
+    public class CommandPerformance
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elementSet)
+        {
+            var uiapp = commandData.Application;
+
+            var process = Process.GetCurrentProcess();
+
+            // Output looks like "Revit.exe - 1234 - False", the last part showing whether a
+            // debugger is attached.
+            Console.WriteLine($"{process.ProcessName}.exe - {process.Id} - {Debugger.IsAttached}");
+
+            return Result.Succeeded;
+        }
+
+        private int IsMemory()
+        {
+            var process = Process.GetCurrentProcess();
+
+            int memoryPrivate = 0;
+            PerformanceCounter PC = new PerformanceCounter();
+            PC.CategoryName = "Process";
+            PC.CounterName = "Working Set - Private";
+            PC.InstanceName = process.ProcessName;
+            // The counter gives bytes, so dividing by 1024 gives KB; 524,288,000 bytes becomes
+            // 512,000.
+            memoryPrivate = Convert.ToInt32(PC.NextValue()) / 1024;
+            PC.Close();
+            PC.Dispose();
+
+            Console.WriteLine(memoryPrivate);
+            Console.Error.WriteLine(memoryPrivate);
+            return memoryPrivate;
+        }
+    }
+}
