@@ -5,6 +5,7 @@ using System;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Input;
+using Environment = zalrator.AppLoader.Services.ReferenceEnvironment;
 
 namespace zalrator.AppLoader
 {

@@ -68,7 +68,7 @@ namespace zalrator.AppLoader.Controller
         private Result Execute(ExternalCommandData commandData, ref string message, ElementSet elementSet)
         {
             var addInManagerViewModel = AddInManagerFactory.GetAddInManagerViewModel();
-            if (addInManagerViewModel.ShowDialog())
+            if (addInManagerViewModel.ShowForConfig())
             {
                 Name = addInManagerViewModel.CommandModelResult.Name;
                 Path = addInManagerViewModel.CommandModelResult.Path;

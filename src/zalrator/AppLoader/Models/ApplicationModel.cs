@@ -6,8 +6,8 @@ using System.Collections.ObjectModel;
 namespace zalrator.AppLoader.Models
 {
     /// <summary>
-    /// Every property is a read-only view of a private field. Nothing in this class assigns the
-    /// fields except Clear, which empties Items.
+    /// Each property is a view of a private field; the setters' changes are raised by
+    /// PropertyChanged.Fody, and Clear empties Items.
     /// </summary>
     public class ApplicationModel : ObservableObject
     {
@@ -19,21 +19,21 @@ namespace zalrator.AppLoader.Models
         private IList<string> loadedApplications;
         private IList<string> loadedDBApplications;
 
-        public bool IsExpanded => isExpanded;
-        public bool IsEnabled => isEnabled;
+        public bool IsExpanded { get => isExpanded; set => isExpanded = value; }
+        public bool IsEnabled { get => isEnabled; set => isEnabled = value; }
         public bool IsBold => IsFolderNotEmpty;
         /// <summary>
         /// Recomputed on every read. A new OpenService checks the disk each time, and IsBold reads
         /// it too.
         /// </summary>
         public bool IsFolderNotEmpty => new OpenService().IsFolderNotAssemblyEmpty(Path);
-        public string Name => name;
+        public string Name { get => name; set => name = value; }
         public string DisplayName => Name;
-        public string Path => path;
+        public string Path { get => path; set => path = value; }
         public ObservableCollection<CommandModel> Items => items;
         public string ToolTip => GetToolTip();
-        public IList<string> LoadedApplications => loadedApplications;
-        public IList<string> LoadedDBApplications => loadedDBApplications;
+        public IList<string> LoadedApplications { get => loadedApplications; set => loadedApplications = value; }
+        public IList<string> LoadedDBApplications { get => loadedDBApplications; set => loadedDBApplications = value; }
 
         public override string ToString()
         {

@@ -9,10 +9,10 @@ namespace zalrator.AppLoader.Models
         private string name;
         private string path;
 
-        public string DisplayName => displayName;
-        public string Description => description;
-        public string Name => name;
-        public string Path => path;
+        public string DisplayName { get => displayName; set => displayName = value; }
+        public string Description { get => description; set => description = value; }
+        public string Name { get => name; set => name = value; }
+        public string Path { get => path; set => path = value; }
         public string ToolTip => GetToolTip();
 
         /// <summary>

@@ -14,13 +14,13 @@ namespace zalrator.AppLoader.Revit
         {
             // Applies the host's current theme at startup, then follows every later change through
             // ThemeChanged.
-            ThemeManager.Change(A.UIThemeService.GetTheme());
+            Theme.ThemeManager.Change(A.UIThemeService.GetTheme());
             A.UIThemeService.AddThemeChanged(ThemeChanged);
             return Result.Succeeded;
         }
         void ThemeChanged(object sender, A.UIThemeService.ThemeChangedEventArgs e)
         {
-            ThemeManager.Change(e.GetTheme());
+            Theme.ThemeManager.Change(e.GetTheme());
         }
         /// <inheritdoc/>
         public Result OnShutdown(UIControlledApplication application)

@@ -88,7 +88,7 @@ namespace zalrator.AppLoader.Services
             // sees edits to the file the user builds.
             UpdateLastWrite(originalPath);
 
-            assemblyDependencyResolver = new Revit.UI.AssemblyDependency.Core.AssemblyDependencyResolver(originalPath);
+            assemblyDependencyResolver = new zalrator.Revit.UI.AssemblyDependency.Core.AssemblyDependencyResolver(originalPath);
             assemblyDependencyResolver.RenameAssemblyTypes();
             // The loader loads the generated copy at this path, so Location and OriginalPath point
             // to different files.
@@ -241,6 +241,13 @@ namespace zalrator.AppLoader.Services
                 Error.WriteLine(ErrorGetType, ex, Error.ErrorLevel.ShowError);
             }
             return types;
+        }
+        /// <summary>
+        /// Full names of the concrete classes of type <typeparamref name="T"/>.
+        /// </summary>
+        public IList<string> GetTypeClassString<T>()
+        {
+            return GetTypeClass<T>().Select(type => type.FullName).ToList();
         }
         public IList<T> CreateInstances<T>()
         {

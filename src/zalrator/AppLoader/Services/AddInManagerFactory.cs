@@ -204,7 +204,7 @@ namespace zalrator.AppLoader.Services
         /// Toggle the ApplicationModel enabled state and reload its commands
         /// </summary>
         /// <param name="model"></param>
-        internal static void UpdateCrashAssembly(ApplicationModel model)
+        internal static void Revert(ApplicationModel model)
         {
             // The flag is flipped first so the service gets the new state, then the command list
             // is rebuilt sorted by name.

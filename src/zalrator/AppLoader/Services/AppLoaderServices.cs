@@ -53,6 +53,11 @@ namespace zalrator.AppLoader.Services
         const string CMD_SDK_LIST = "dotnet --list-sdks";
 
         /// <summary>
+        /// dotnet sln {Solution} list
+        /// </summary>
+        const string CMD_SLN_LIST = "dotnet sln \"{0}\" list";
+
+        /// <summary>
         /// Run Command
         /// </summary>
         private CmdService cmd = new CmdService()
@@ -79,6 +84,11 @@ namespace zalrator.AppLoader.Services
         /// List dotnet Sdk
         /// </summary>
         public string ListSdk() => Run(CMD_SDK_LIST);
+
+        /// <summary>
+        /// List the projects of a solution
+        /// </summary>
+        public string ListProjects(string solution) => Run(CMD_SLN_LIST, solution);
 
         /// <summary>
         /// Help

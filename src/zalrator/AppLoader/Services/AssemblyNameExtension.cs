@@ -18,7 +18,7 @@ namespace zalrator.AppLoader.Services
         /// </summary>
         /// <param name="path"></param>
         /// <returns></returns>
-        public static string GetAssemblyInternalName(string path)
+        public static string GetAssemblyInternalName(this string path)
         {
             // Mono takes the name from the version resource and skips the file-name parsing and
             // ".Dev" handling below.

@@ -1,6 +1,4 @@
-using zalrator.Revit.UI.ExtensibleStorage.Json;
 using zalrator.IO.FileSetting;
-using zalrator.IO.FileSetting.Extension;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -14,7 +14,7 @@ namespace zalrator.AppLoader.Services
 
         Type Type { get; }
 
-        object Value { get; }
+        object Value { get; set; }
     }
 
     /// <summary>
@@ -54,7 +54,7 @@ namespace zalrator.AppLoader.Services
         /// Non-generic access for code that only knows IDotNetOptionsModel. Value types are boxed
         /// here.
         /// </summary>
-        object IDotNetOptionsModel.Value => this.Value;
+        object IDotNetOptionsModel.Value { get => this.Value; set => this.Value = (T)value; }
 
         public DotNetOptionsModel()
         {

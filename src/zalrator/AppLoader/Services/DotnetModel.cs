@@ -1,3 +1,5 @@
+using System;
+
 namespace zalrator.AppLoader.Services
 {
     /// <summary>

@@ -99,6 +99,20 @@ namespace zalrator.AppLoader.Services
             return response.Trim();
         }
 
+        /// <summary>
+        /// The projects of the solution at <paramref name="solutionPath"/>, read from the output of
+        /// dotnet sln list: one option per project, its name and its path as the value.
+        /// </summary>
+        public IEnumerable<IDotNetOptionsModel> GetAllProjectByOutput(string solutionPath)
+        {
+            return this._dotnetSdkService.ListProjects(solutionPath)
+                .Split('\r', '\n')
+                .Select(e => e.Trim())
+                .Where(e => e.EndsWith("proj", StringComparison.InvariantCultureIgnoreCase))
+                .Select(e => new DotNetOptionsModel<string>() { Name = System.IO.Path.GetFileNameWithoutExtension(e), Description = e, Value = e })
+                .ToList();
+        }
+
         public IList<IDotNetOptionsModel> Decode(DotnetModel dotnetModel)
         {
             return Decode(dotnetModel.Solution);

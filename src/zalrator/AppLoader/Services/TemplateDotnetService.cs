@@ -12,7 +12,7 @@ namespace zalrator.AppLoader.Services
     public partial class TemplateDotnetService
     {
         private static string PackageId => NugetPackage.DotnetTemplatePackageId;
-        private static string InstallFilter => NugetPackage.Extension;
+        private static string InstallFilter => Template.Tools.Install;
         private static string UninstallFilter => NugetPackage.Uninstall;
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace zalrator.AppLoader.Services
 
             string text = RequestUtils.DownloadString(this.Address(userid));
 
-            return JsonUtils.Deserialize<UserData>(text);
+            return JsonHelper.Deserialize<UserData>(text);
         }
 
         public async Task<UserData> GetUserDataAsync(string userid = null)
@@ -67,7 +67,7 @@ namespace zalrator.AppLoader.Services
             if (text == null)
                 return null;
 
-            return JsonUtils.Deserialize<UserData>(text);
+            return JsonHelper.Deserialize<UserData>(text);
         }
     }
 }

@@ -147,7 +147,7 @@ namespace zalrator.AppLoader
         /// <returns>True, if language is <see cref="Autodesk.Revit.ApplicationServices.LanguageType.Brazilian_Portuguese"/></returns>
         public static bool IsLanguageBrazilian()
         {
-            return Revit.UI.LanguageExtension.IsBrazilianPortuguese;
+            return zalrator.Revit.UI.LanguageExtension.IsBrazilianPortuguese;
         }
     }
 

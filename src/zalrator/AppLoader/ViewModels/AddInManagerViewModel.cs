@@ -27,7 +27,7 @@ namespace zalrator.AppLoader.ViewModels
         private ObservableCollection<ApplicationModel> _applications = new ObservableCollection<ApplicationModel>();
 
         private object selectedItem;
-        public object SelectedItem => this.selectedItem;
+        public object SelectedItem { get => this.selectedItem; set => this.selectedItem = value; }
         public ObservableCollection<ApplicationModel> Applications => _applications;
 
         /// <summary>

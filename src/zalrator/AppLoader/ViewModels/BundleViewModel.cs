@@ -1,8 +1,7 @@
 using zalrator.AppLoader.Properties;
 using zalrator.AppLoader.Services;
 using zalrator.AppLoader.Views;
-using zalrator.Revit.Api.Services.Bundle;
-using zalrator.Revit.Helpers;
+using zalrator.AppLoader.Services.Bundle;
 using zalrator.Revit.Mvvm;
 using zalrator.Revit.UI;
 using System;
@@ -36,6 +35,17 @@ namespace zalrator.AppLoader.ViewModels
         public IAsyncRelayCommand CommandInstall { get; }
 
         private Window _Window = null;
+
+        /// <summary>
+        /// Creates the commands and joins the validation to this view model.
+        /// </summary>
+        public BundleViewModel()
+        {
+            CommandCancel = new RelayCommand(OnCancel);
+            CommandInstall = new AsyncRelayCommand(InstallAsync);
+            ValidationTemplate = new System.ComponentModel.DataAnnotations.ValidationTemplate(this);
+        }
+
         /// <summary>
         /// Creates the window only when none is open; a second call just brings the open window to
         /// the front.
@@ -83,7 +93,7 @@ namespace zalrator.AppLoader.ViewModels
 
                 await Task.Delay(1000);
 
-                var sucess = await ApplicationBundleUtils.DownloadAsync(bundlePath, Console.WriteLine);
+                var sucess = await ApplicationBundleUtils.DownloadAsync(path, bundlePath);
                 var message = sucess ? "Success" : "Failure";
 
                 Console.WriteLine($"[Bundle] {message}");
@@ -133,7 +143,7 @@ namespace zalrator.AppLoader.ViewModels
             return ((INotifyDataErrorInfo)ValidationTemplate).GetErrors(propertyName);
         }
 
-        private readonly System.ComponentModel.DataAnnotations.ValidationTemplate ValidationTemplate = new System.ComponentModel.DataAnnotations.ValidationTemplate();
+        private readonly System.ComponentModel.DataAnnotations.ValidationTemplate ValidationTemplate;
 
         #endregion Validation
     }

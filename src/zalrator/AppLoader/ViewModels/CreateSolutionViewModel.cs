@@ -1,13 +1,13 @@
 using zalrator.AppLoader.Properties;
 using zalrator.AppLoader.Services;
 using zalrator.AppLoader.Views;
-using zalrator.Revit.Helpers;
 using zalrator.Revit.Mvvm;
 using zalrator.Revit.UI;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 
@@ -17,17 +17,17 @@ namespace zalrator.AppLoader.ViewModels
     {
         private readonly ObservableCollection<DotnetModel> _solutions = new ObservableCollection<DotnetModel>();
         public ObservableCollection<DotnetModel> Solutions => _solutions;
-        public DotnetModel SolutionSelected { get; private set; }
+        public DotnetModel SolutionSelected { get; set; }
 
         [System.ComponentModel.DataAnnotations.Required]
-        public string Authors { get; private set; }
+        public string Authors { get; set; }
         [System.ComponentModel.DataAnnotations.Required]
-        public string Company { get; private set; }
+        public string Company { get; set; }
 
         [System.ComponentModel.DataAnnotations.DirectoryFolderUnique("Location", ErrorMessage = "Project name already exists.")]
-        public string ProjectName { get; private set; }
+        public string ProjectName { get; set; }
         [System.ComponentModel.DataAnnotations.DirectoryExists(ErrorMessage = "Directory not exists.")]
-        public string Location { get; private set; }
+        public string Location { get; set; }
 
         public IRelayCommand CommandClose { get; }
         public IRelayCommand CommandSelectLocation { get; }
@@ -160,6 +160,13 @@ namespace zalrator.AppLoader.ViewModels
         {
             var solutionService = new SolutionDotnetService();
             var templateService = new TemplateDotnetService();
+            foreach (var solution in solutionService.GetList())
+            {
+                Solutions.Add(solution);
+            }
+            SolutionSelected = Solutions.FirstOrDefault();
+            Refresh();
+            ValidationTemplate = new System.ComponentModel.DataAnnotations.ValidationTemplate(this);
 
             CommandClose = new RelayCommand(() => { _dialog?.Close(); });
             CommandSelectLocation = new RelayCommand(OnSelectLocation);
@@ -224,7 +231,7 @@ namespace zalrator.AppLoader.ViewModels
             return ((INotifyDataErrorInfo)ValidationTemplate).GetErrors(propertyName);
         }
 
-        private readonly System.ComponentModel.DataAnnotations.ValidationTemplate ValidationTemplate = new System.ComponentModel.DataAnnotations.ValidationTemplate();
+        private readonly System.ComponentModel.DataAnnotations.ValidationTemplate ValidationTemplate;
 
         #endregion Validation ErrorProvider
     }

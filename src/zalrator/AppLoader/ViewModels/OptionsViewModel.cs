@@ -1,7 +1,6 @@
 using zalrator.AppLoader.Properties;
 using zalrator.AppLoader.Services;
 using zalrator.AppLoader.Views;
-using zalrator.Revit.Helpers;
 using zalrator.Revit.Mvvm;
 using zalrator.Revit.UI;
 using System;

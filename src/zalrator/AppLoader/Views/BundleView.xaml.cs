@@ -11,6 +11,11 @@ namespace zalrator.AppLoader.Views
     public partial class BundleView : System.Windows.Window
     {
         /// <summary>
+        /// Title that the view model gives this window.
+        /// </summary>
+        public const string DefaultTitle = "AppLoader Settings";
+
+        /// <summary>
         /// BundleView
         /// </summary>
         public BundleView()

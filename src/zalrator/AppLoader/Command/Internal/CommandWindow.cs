@@ -2,7 +2,7 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using zalrator.AppLoader.Consoles;
-using zalrator.AppLoader.Consoles.Views;
+using zalrator.AppLoader.Consoles.View;
 
 namespace zalrator.AppLoader.Command.Internal
 {

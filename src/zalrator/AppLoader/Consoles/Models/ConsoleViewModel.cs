@@ -15,7 +15,7 @@ namespace zalrator.AppLoader.Consoles.Models
         string append;
 
         bool enabled;
-        public bool Enabled { get => enabled; }
+        public bool Enabled { get => enabled; set => enabled = value; }
 
         public void OnEnabledChanged()
         {
@@ -23,10 +23,10 @@ namespace zalrator.AppLoader.Consoles.Models
         }
 
         bool showTime;
-        public bool ShowTime { get => showTime; }
+        public bool ShowTime { get => showTime; set => showTime = value; }
 
         bool showType;
-        public bool ShowType { get => showType; }
+        public bool ShowType { get => showType; set => showType = value; }
 
         string wrap;
         string Wrap { get => wrap; }

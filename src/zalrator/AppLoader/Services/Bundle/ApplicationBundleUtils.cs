@@ -75,7 +75,7 @@ namespace zalrator.AppLoader.Services.Bundle
         {
             var taskCompletionSource = new TaskCompletionSource<bool>();
 
-            var bundleService = new Revit.Api.Services.BundleService(path);
+            var bundleService = new zalrator.Revit.Api.Services.BundleService(path);
             bundleService.ContinueExtractFileWhenException = true;
             // Captured by the handlers; after any exception, completion reports false.
             var success = true;

@@ -93,7 +93,7 @@ namespace zalrator.AppLoader.ViewModels.ObjectModel
             }
             if (Comparer is null)
             {
-                IComparer<T> comparer = new SortedObservableCollection<T>.ItemComparer();
+                IComparer<T> comparer = new SortedObservableCollection<T>.MyComparer();
                 Comparer = comparer;
             }
         }
@@ -120,7 +120,7 @@ namespace zalrator.AppLoader.ViewModels.ObjectModel
             int targetIndex = index;
             if (!(Comparer is null))
             {
-                targetIndex = SortedObservableCollection<T>.FindIndex(this, item, Comparer);
+                targetIndex = SortedObservableCollection<T>.IndexFor(this, item, Comparer);
             }
             base.InsertItem(targetIndex, item);
         }

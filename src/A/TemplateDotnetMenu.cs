@@ -1,0 +1,18 @@
+using zalrator.AppLoader.ViewModels;
+
+namespace A
+{
+    /// <summary>
+    /// The ribbon panel's context-menu item for the dotnet templates.
+    /// </summary>
+    internal static class TemplateDotnetMenu
+    {
+        /// <summary>
+        /// Opens the create-solution dialog, as the manager's create-solution command does.
+        /// </summary>
+        public static void Open()
+        {
+            new CreateSolutionViewModel().ShowDialog();
+        }
+    }
+}

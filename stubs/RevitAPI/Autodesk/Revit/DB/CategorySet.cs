@@ -1,0 +1,10 @@
+// Stands in for Revit's API (Revit is the host and can't be had here): only what the add-in calls.
+namespace Autodesk.Revit.DB
+{
+    /// <summary>
+    /// A set of categories (availability checks receive it).
+    /// </summary>
+    public class CategorySet
+    {
+    }
+}
