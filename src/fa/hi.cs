@@ -1,5 +1,5 @@
-// Plain stand-in for the class that hides the add-in's own strings (decoded at run time from the
-// resource A.e). Those strings are not decoded here and no decoder is written: every member gives
+// Plain stand-in for the class that hides the add-in's own strings (the resource A.e lies beside
+// it). Those strings are not decoded here and no decoder is written: every member gives
 // an empty string, which hides nothing and reveals nothing. The module loader still constructs,
 // starts and stops its modules with these values.
 namespace fa

@@ -58,7 +58,6 @@ namespace zalrator.AppLoader.Consoles
             {
                 textWriter?.Write(value);
             }
-            base.Write(value);
         }
 
         public override void WriteLine(string value)
@@ -67,7 +66,6 @@ namespace zalrator.AppLoader.Consoles
             {
                 textWriter?.WriteLine(value);
             }
-            base.WriteLine(value);
         }
 
         public override Encoding Encoding

@@ -69,10 +69,10 @@ namespace zalrator.AppLoader.Revit
         private static bool GetIsDark()
         {
             var backgroundSnapShotColor = GetBackgroundSnapshotColor();
-            // Integer average of the channels. Example: WhiteSmoke (245,245,245) gives 245, so the
-            // result is true; exactly 128 gives false.
+            // Integer average of the channels; below 128 the background is dark. Example: WhiteSmoke
+            // (245,245,245) gives 245, so the result is false; exactly 128 gives false.
             int average = (backgroundSnapShotColor.R + backgroundSnapShotColor.G + backgroundSnapShotColor.B) / 3;
-            return average > 128;
+            return average < 128;
         }
 
         private static void ValidateTheme()

@@ -205,17 +205,18 @@ namespace zalrator.AppLoader.Services
 
         /// <summary>
         /// List Dotnet Sdk Version
-        /// <para>Pattern version "(\d+(?:\.\d+)+)\s+\[(.*?)\]"</para>
+        /// <para>Pattern version "(\d+(?:\.\d+)+\S*)\s+\[(.*?)\]"</para>
         /// </summary>
         public DotnetSdkVersion[] GetDotnetSdkVersions(string listSdk)
         {
             var dotnetSdkVersions = new List<DotnetSdkVersion>();
 
             // Regex to match version and path
-            string pattern = @"(\d+(?:\.\d+)+)\s+\[(.*?)\]";
+            string pattern = @"(\d+(?:\.\d+)+\S*)\s+\[(.*?)\]";
 
             // Matches lines like "8.0.404 [C:\Program Files\dotnet\sdk]". The version needs at
-            // least two dotted parts. Text with no match gives an empty array.
+            // least two dotted parts; a prerelease suffix ("-rc.2...") is kept. Text with no match
+            // gives an empty array.
             var matches = Regex.Matches(listSdk, pattern);
             foreach (Match match in matches)
             {

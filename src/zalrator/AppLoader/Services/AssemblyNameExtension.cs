@@ -116,7 +116,7 @@ namespace zalrator.AppLoader.Services
             foreach (var item in args)
             {
                 var trim = item.Trim(new char[] { '.', });
-                var otherFile = $"{Path.GetFileNameWithoutExtension(file)}_{trim}";
+                var otherFile = $"{Path.GetFileNameWithoutExtension(file)}.{trim}";
                 var otherFilePath = Path.Combine(Path.GetDirectoryName(file), otherFile);
                 if (File.Exists(otherFilePath))
                 {

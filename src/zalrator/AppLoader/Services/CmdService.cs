@@ -15,9 +15,9 @@ namespace zalrator.AppLoader.Services
 
         private ProcessStartInfo RunStart(string arguments)
         {
-            // CRLFs become spaces, so several lines form one cmd line, not separate commands. /c
-            // makes cmd exit when done.
-            arguments = arguments.Trim().Replace("\r\n", " ");
+            // CRLFs become '&', so several lines run in turn as separate commands on one cmd line.
+            // /c makes cmd exit when done.
+            arguments = arguments.Trim().Replace("\r\n", "&");
 
             // Using command prompt
             var processStartInfo = new ProcessStartInfo

@@ -154,8 +154,8 @@ namespace zalrator.AppLoader.Services
                     var description = GetDescription(lineCommand);
 
                     // Types are matched as case-insensitive substrings, checked in the order
-                    // string, bool, int, double. An info line that matches none of them adds no
-                    // option.
+                    // string, bool, int, double (dotnet new names it float). An info line that
+                    // matches none of them adds no option.
                     if (TryGetType(lineInfo, "string"))
                     {
                         listOption.Add(new DotNetOptionsModel<string>() { Name = command, Description = description, Value = defaultValue });
@@ -173,7 +173,7 @@ namespace zalrator.AppLoader.Services
                         // parses.
                         listOption.Add(new DotNetOptionsModel<int>() { Name = command, Description = description, Value = int.Parse(defaultValue) });
                     }
-                    else if (TryGetType(lineInfo, "double"))
+                    else if (TryGetType(lineInfo, "double") || TryGetType(lineInfo, "float"))
                     {
                         listOption.Add(new DotNetOptionsModel<double>() { Name = command, Description = description, Value = double.Parse(defaultValue, CultureInfo.InvariantCulture) });
                     }

@@ -334,7 +334,7 @@ namespace zalrator.AppLoader.ViewModels
         public IRelayCommand CommandApplicationFilter => new RelayCommand(RelayCommandApplicationFilter);
         public IRelayCommand CommandCreateSolution => new RelayCommand(RelayCommandCreateSolution);
         public IRelayCommand CommandLoad => new RelayCommand(RelayCommandLoad);
-        public IRelayCommand CommandExecute => new RelayCommand<CommandModel>(RelayCommandExecute);
+        public IRelayCommand CommandExecute => new RelayCommand<CommandModel>(RelayCommandExecute, RelayCommandCanLoad);
         public IRelayCommand CommandOpenFolder => new RelayCommand<ApplicationModel>(RelayCommandOpenFolder, RelayCommandCanOpenFolder);
         public IRelayCommand CommandClearFolder => new RelayCommand<ApplicationModel>(RelayCommandClearFolder, RelayCommandCanClearFolder);
         public IRelayCommand CommandOpenSolution => new RelayCommand<ApplicationModel>(RelayCommandOpenSolution, RelayCommandCanOpenSolution);

@@ -80,7 +80,7 @@ namespace zalrator.AppLoader.ViewModels
                 var bundleName = ApplicationBundleUtils.GetBundleName(bundlePath, out var bundleVersion);
                 // An unreadable bundle ends the install here, but the finally block still appends
                 // "....Restarting" to "Loading...".
-                if (bundleName is null)
+                if (string.IsNullOrEmpty(bundleName))
                     return;
 
                 var path = ApplicationPluginsUtils.CreateApplicationPluginsFolder(bundleName,

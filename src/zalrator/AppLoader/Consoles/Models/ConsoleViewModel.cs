@@ -102,7 +102,7 @@ namespace zalrator.AppLoader.Consoles.Models
                 hyphen += " ";
 
                 value = hyphen + value;
-                value = value.Replace(Environment.NewLine, hyphen);
+                value = value.Replace(Environment.NewLine, Environment.NewLine + hyphen);
             }
             append += value;
             append += Environment.NewLine;

@@ -78,7 +78,7 @@ namespace zalrator.AppLoader.ViewModels.ObjectModel
 
         /// <summary>
         /// Comparer order of choice: the sorted source's own comparer, then
-        /// Comparer&lt;T&gt;.Default for comparable T, else ItemComparer.
+        /// Comparer&lt;T&gt;.Default for comparable T, else MyComparer.
         /// </summary>
         private void CheckComparer()
         {
