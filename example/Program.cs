@@ -48,7 +48,7 @@ namespace zalrator.AppLoader.Example
             catch (Exception ex)
             {
                 for (var inner = ex; inner != null; inner = inner.InnerException)
-                    Console.WriteLine($"Stopped: {inner.GetType().Name}: {inner.Message}");
+                    Console.WriteLine($"Stopped: {inner.GetType().Name}: {string.Join(" ", inner.Message.Split('\n').Distinct())}");
                 return 1;
             }
         }
