@@ -10,7 +10,7 @@ namespace zalrator.AppLoader.Revit
         /// <summary>Title of the panel, by which App finds it again.</summary>
         public static string GetAppLoaderName() => "AppLoader";
         /// <summary>Revit's Add-Ins tab, which also labels the pulldown.</summary>
-        public static string AddIns() => "Add-Ins";
+        public static string AddIns() => Consoles.Constants.RibbonTabAddIns;
         /// <summary>Tooltip of the pulldown.</summary>
         public static string AppLoaderNameDescription() => "Load, run and reload add-ins without restarting Revit.";
         /// <summary>Address of the pulldown's image.</summary>
