@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using Xunit;
 using zalrator.AppLoader.Services;
@@ -21,17 +20,7 @@ namespace zalrator.AppLoader.Tests.App
                 "class Crash { static void Main(string[] a) { var s = new zalrator.AppLoader.Services.UnhandledExceptionService(null).Add(o => System.IO.File.AppendAllText(a[0], o.ToString()));"
                 + " if (a.Length > 1) s.Dispose(); var t = new System.Threading.Thread(() => { throw new System.InvalidOperationException(\"T16 boom\"); }); t.Start(); t.Join(); } }",
                 typeof(UnhandledExceptionService).Assembly.Location, "WindowsBase.dll");
-            Func<string, int> run = args =>
-            {
-                var start = new ProcessStartInfo("mono", "\"" + program + "\" " + args) { UseShellExecute = false, RedirectStandardError = true };
-                start.EnvironmentVariables["MONO_PATH"] = Path.GetDirectoryName(typeof(UnhandledExceptionService).Assembly.Location);
-                using (var process = Process.Start(start))
-                {
-                    process.StandardError.ReadToEnd();
-                    process.WaitForExit();
-                    return process.ExitCode;
-                }
-            };
+            Func<string, int> run = args => SampleAddIn.Run(program, args, out _, typeof(UnhandledExceptionService));
             try
             {
                 var live = Path.Combine(dir, "live.txt");

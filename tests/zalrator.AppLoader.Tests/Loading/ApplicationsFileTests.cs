@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -20,16 +19,8 @@ namespace zalrator.AppLoader.Tests.Loading
             var reader = SampleAddIn.Compile(Path.Combine(Dir, "Reader.exe"),
                 "class Reader { static void Main() { foreach (var a in new zalrator.AppLoader.Services.CommandFileService().Load().Applications) System.Console.WriteLine(a.Name + \"|\" + a.Path + \"|\" + a.IsExpanded + \"|\" + a.IsEnabled); } }",
                 typeof(CommandFileService).Assembly.Location);
-            var start = new ProcessStartInfo("mono", "\"" + reader + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
-            // The test host keeps each assembly in a folder of its own.
-            start.EnvironmentVariables["MONO_PATH"] = string.Join(Path.PathSeparator.ToString(), new[] { typeof(CommandFileService), typeof(FileSettingDocument<>), typeof(JsonConvert) }
-                .Select(e => Path.GetDirectoryName(e.Assembly.Location)));
-            using (var process = Process.Start(start))
-            {
-                var output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return output.Split('\n').Where(e => e.Contains("|")).ToArray();
-            }
+            SampleAddIn.Run(reader, "", out var output, typeof(CommandFileService), typeof(FileSettingDocument<>), typeof(JsonConvert));
+            return output.Split('\n').Where(e => e.Contains("|")).ToArray();
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using Autodesk.Revit.UI;
 using Microsoft.CSharp;
 using System;
 using System.CodeDom.Compiler;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 
@@ -84,6 +85,25 @@ namespace Sample
             if (result.Errors.HasErrors)
                 throw new InvalidOperationException(string.Join(Environment.NewLine, result.Errors.Cast<CompilerError>()));
             return path;
+        }
+
+        /// <summary>
+        /// Runs <paramref name="program"/> in a mono process of its own that finds the assemblies of
+        /// <paramref name="references"/> (the test host keeps each in a folder of its own); gives its
+        /// exit code and its output.
+        /// </summary>
+        public static int Run(string program, string arguments, out string output, params Type[] references)
+        {
+            var start = new ProcessStartInfo("mono", "\"" + program + "\" " + arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            start.EnvironmentVariables["MONO_PATH"] = string.Join(Path.PathSeparator.ToString(), references.Select(e => Path.GetDirectoryName(e.Assembly.Location)));
+            using (var process = Process.Start(start))
+            {
+                var error = process.StandardError.ReadToEndAsync();
+                output = process.StandardOutput.ReadToEnd();
+                error.Wait();
+                process.WaitForExit();
+                return process.ExitCode;
+            }
         }
 
         /// <summary>
