@@ -3,6 +3,7 @@ using Autodesk.Revit.UI;
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Xunit;
 using zalrator.AppLoader.Controller;
@@ -44,6 +45,33 @@ namespace zalrator.AppLoader.Tests.Loading
             Assert.Equal("App.OnStartup v1 T8;Db.OnStartup v1 T8;", SampleAddIn.TakeLog());
             Assert.Contains("Sample.CommandA", service.GetCommands());
             Assert.Null(Factory.EnableDisableCommandService("Other.dll", true));
+        }
+
+        /// <summary>
+        /// The manager's Enable / Disable; only the manager window's start (WPF) makes the command
+        /// factory that Revert uses, so the fixture's factory stands in its place.
+        /// </summary>
+        [Fact]
+        public void RevertDisablesWithoutRows_AndEnablesWithTheRowsOfLoading()
+        {
+            var model = Load(SampleAddIn.Build(Path.Combine(Dir, "Sample.dll"))).GetApplicationModel();
+            var factory = typeof(AddInManagerFactory).GetField("commandFactory", BindingFlags.NonPublic | BindingFlags.Static);
+            factory.SetValue(null, Factory);
+            try
+            {
+                AddInManagerFactory.Revert(model);
+                Assert.False(model.IsEnabled);
+                Assert.Empty(model.Items);
+
+                AddInManagerFactory.Revert(model);
+                Assert.True(model.IsEnabled);
+                Assert.Equal(new[] { "Sample.CommandA|Sample.CommandA|", "Zeta Command v1|Sample.CommandZ|Last one" },
+                    model.Items.Select(e => e.DisplayName + "|" + e.Name + "|" + e.Description));
+            }
+            finally
+            {
+                factory.SetValue(null, null);
+            }
         }
 
         [Fact]

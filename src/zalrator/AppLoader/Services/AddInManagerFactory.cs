@@ -207,18 +207,14 @@ namespace zalrator.AppLoader.Services
         internal static void Revert(ApplicationModel model)
         {
             // The flag is flipped first so the service gets the new state, then the command list
-            // is rebuilt sorted by name.
+            // is rebuilt as loading builds it. The rows are copied before Clear, because the model
+            // may be the service's own application model.
             model.IsEnabled = !model.IsEnabled;
 
+            var items = commandFactory.EnableDisableCommandService(model.Name, model.IsEnabled).GetApplicationModel().Items.ToList();
             model.Items.Clear();
-            var names = commandFactory.EnableDisableCommandService(model.Name, model.IsEnabled).GetCommands().OrderBy(x => x);
-            foreach (var name in names)
+            foreach (var commandModel in items)
             {
-                var commandModel = new CommandModel()
-                {
-                    Name = name,
-                    Path = model.Path
-                };
                 model.Items.Add(commandModel);
             }
         }
