@@ -20,7 +20,7 @@ namespace zalrator.AppLoader.Tests.App
                 "class Crash { static void Main(string[] a) { var s = new zalrator.AppLoader.Services.UnhandledExceptionService(null).Add(o => System.IO.File.AppendAllText(a[0], o.ToString()));"
                 + " if (a.Length > 1) s.Dispose(); var t = new System.Threading.Thread(() => { throw new System.InvalidOperationException(\"T16 boom\"); }); t.Start(); t.Join(); } }",
                 typeof(UnhandledExceptionService).Assembly.Location, "WindowsBase.dll");
-            Func<string, int> run = args => SampleAddIn.Run(program, args, out _, typeof(UnhandledExceptionService));
+            Func<string, int> run = args => SampleAddIn.Run(program, args, null, out _, typeof(UnhandledExceptionService));
             try
             {
                 var live = Path.Combine(dir, "live.txt");

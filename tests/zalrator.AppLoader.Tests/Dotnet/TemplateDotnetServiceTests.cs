@@ -1,81 +1,66 @@
-using System;
 using System.IO;
-using System.Threading.Tasks;
 using Xunit;
 using zalrator.AppLoader.Services;
+using zalrator.AppLoader.Tests.Loading;
 
 namespace zalrator.AppLoader.Tests.Dotnet
 {
     /// <summary>
-    /// The local template package. Mono reads the user's profile (HOME) once at start-up, so the
-    /// package is laid in the real "~/.templateengine/&lt;id&gt;" folder, which the tests need
-    /// absent and remove when done.
+    /// The template package, installed by the add-in's own start from a local feed. Mono reads the
+    /// user's profile once at start-up, so the service runs in a mono process of its own whose
+    /// profile and dotnet CLI home are one temporary home; the real ~/.templateengine stays untouched.
     /// </summary>
     [Collection("Dotnet")]
-    public class TemplateDotnetServiceTests : IDisposable
+    public class TemplateDotnetServiceTests
     {
+        private const string Program = @"
+using System.IO; using zalrator.AppLoader.Services;
+class Template
+{
+    static void Main(string[] a)
+    {
+        Directory.SetCurrentDirectory(a[0]);
+        var service = new TemplateDotnetService();
+        Show(service, a[1]);
+        TemplateDotnetService.InstallTemplateDotnet().Wait();
+        Show(service, a[1]);
+        service.Install(true);
+        Show(service, a[1]);
+        service.Uninstall(true);
+        Show(service, a[1]);
+    }
+    static void Show(TemplateDotnetService service, string marks)
+    {
+        System.Console.WriteLine(service.Check() + "" "" + service.GetPackageInstalledVersion() + "" ""
+            + Directory.Exists(Path.Combine(marks, ""installed"")) + "" "" + Directory.Exists(Path.Combine(marks, ""uninstalled"")));
+    }
+}";
+
         private readonly DotnetFixture _fixture;
-        private readonly string _folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), TemplateDotnetService.sa, NugetPackage.DotnetTemplatePackageId);
-        private readonly TemplateDotnetService _service = new TemplateDotnetService();
 
         public TemplateDotnetServiceTests(DotnetFixture fixture)
         {
             _fixture = fixture;
-            Assert.False(Directory.Exists(_folder), _folder + " exists already");
-        }
-
-        public void Dispose()
-        {
-            if (Directory.Exists(_folder))
-                Directory.Delete(_folder, true);
         }
 
         [Fact]
-        public void Check_ReadsTheLocalPackageAndItsVersion()
-        {
-            Assert.False(_service.Check());
-            Assert.Null(_service.GetPackageInstalledVersion());
-
-            DotnetFixture.Pack(_folder, "1.2.3");
-
-            Assert.True(_service.Check());
-            Assert.Equal("1.2.3", _service.GetPackageInstalledVersion());
-        }
-
-        [Fact]
-        public void Check_ForcedRunsThePackageScriptsAndRemovesTheExtraction()
-        {
-            var marks = _fixture.NewFolder("marks");
-            DotnetFixture.Pack(_folder, "1.0.0",
-                "tools/install.cmd", $"mkdir \"{marks}/installed\"\r\n",
-                "tools/uninstall.cmd", $"mkdir \"{marks}/uninstalled\"\r\n");
-
-            Assert.True(_service.Check(forceToInstall: true));
-            Assert.True(Directory.Exists(Path.Combine(marks, "installed")));
-            Assert.False(Directory.Exists(Path.Combine(marks, "uninstalled")));
-
-            Assert.True(_service.Check(forceToUninstall: true));
-            Assert.True(Directory.Exists(Path.Combine(marks, "uninstalled")));
-            Assert.Equal(new[] { Path.Combine(_folder, NugetPackage.DotnetTemplatePackageId + ".1.0.0.nupkg") }, Directory.GetFileSystemEntries(_folder));
-        }
-
-        [Fact]
-        public async Task InstallTemplateDotnet_InstallsAMissingPackageAndUninstallRemovesIt()
+        public void InstallTemplateDotnet_InAFreshHome_IsFoundWithItsVersion_AndForcedInstallAndUninstallRunItsScripts()
         {
             // A local feed only (nuget.config in the working folder), so no request leaves here.
             var work = _fixture.NewFolder("feed");
-            DotnetFixture.Pack(Path.Combine(work, "packages"), "2.0.0");
+            var marks = _fixture.NewFolder("marks");
+            var home = _fixture.NewFolder("home");
+            DotnetFixture.Pack(Path.Combine(work, "packages"), "2.0.0",
+                "tools/install.cmd", $"mkdir \"{marks}/installed\"\r\n",
+                "tools/uninstall.cmd", $"mkdir \"{marks}/uninstalled\"\r\n");
             File.WriteAllText(Path.Combine(work, "nuget.config"), "<configuration><packageSources><clear /><add key=\"local\" value=\"packages\" /></packageSources></configuration>");
-            var installed = Path.Combine(_fixture.Root, "cli", ".templateengine", "packages", NugetPackage.DotnetTemplatePackageId + ".2.0.0.nupkg");
+            var program = SampleAddIn.Compile(Path.Combine(_fixture.Root, "program", "Template.exe"), Program, typeof(TemplateDotnetService).Assembly.Location);
 
-            using (new CurrentDirectory(work))
-            {
-                await TemplateDotnetService.InstallTemplateDotnet();
-                Assert.True(File.Exists(installed));
+            SampleAddIn.Run(program, $"\"{work}\" \"{marks}\"", home, out var output, typeof(TemplateDotnetService));
 
-                _service.Uninstall();
-                Assert.False(File.Exists(installed));
-            }
+            Assert.Equal(new[] { "False  False False", "True 2.0.0 False False", "True 2.0.0 True False", "False  True True" },
+                output.TrimEnd().Split('\n'));
+            Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(home, TemplateDotnetService.sa, "packages")));
         }
     }
 }

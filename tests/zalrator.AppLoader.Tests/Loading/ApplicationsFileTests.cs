@@ -19,7 +19,7 @@ namespace zalrator.AppLoader.Tests.Loading
             var reader = SampleAddIn.Compile(Path.Combine(Dir, "Reader.exe"),
                 "class Reader { static void Main() { foreach (var a in new zalrator.AppLoader.Services.CommandFileService().Load().Applications) System.Console.WriteLine(a.Name + \"|\" + a.Path + \"|\" + a.IsExpanded + \"|\" + a.IsEnabled); } }",
                 typeof(CommandFileService).Assembly.Location);
-            SampleAddIn.Run(reader, "", out var output, typeof(CommandFileService), typeof(FileSettingDocument<>), typeof(JsonConvert));
+            SampleAddIn.Run(reader, "", null, out var output, typeof(CommandFileService), typeof(FileSettingDocument<>), typeof(JsonConvert));
             return output.Split('\n').Where(e => e.Contains("|")).ToArray();
         }
 

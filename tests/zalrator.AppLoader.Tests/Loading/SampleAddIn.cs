@@ -89,12 +89,15 @@ namespace Sample
 
         /// <summary>
         /// Runs <paramref name="program"/> in a mono process of its own that finds the assemblies of
-        /// <paramref name="references"/> (the test host keeps each in a folder of its own); gives its
-        /// exit code and its output.
+        /// <paramref name="references"/> (the test host keeps each in a folder of its own), with
+        /// <paramref name="home"/> as its user's profile and the dotnet CLI's home unless it is null;
+        /// gives its exit code and its output.
         /// </summary>
-        public static int Run(string program, string arguments, out string output, params Type[] references)
+        public static int Run(string program, string arguments, string home, out string output, params Type[] references)
         {
             var start = new ProcessStartInfo("mono", "\"" + program + "\" " + arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            if (home != null)
+                start.EnvironmentVariables["HOME"] = start.EnvironmentVariables["DOTNET_CLI_HOME"] = home;
             start.EnvironmentVariables["MONO_PATH"] = string.Join(Path.PathSeparator.ToString(), references.Select(e => Path.GetDirectoryName(e.Assembly.Location)));
             using (var process = Process.Start(start))
             {

@@ -3,7 +3,8 @@ namespace zalrator.AppLoader.Services
     public partial class TemplateDotnetService
     {
         /// <summary>
-        /// Folder, in the user's profile, of the local template packages (a folder per package id).
+        /// Folder, in the user's profile, of the dotnet CLI's template engine; `dotnet new install`
+        /// keeps the installed template packages in its "packages" folder.
         /// </summary>
         internal const string sa = ".templateengine";
 

@@ -61,7 +61,7 @@ namespace zalrator.AppLoader.Services
 
         private string LocationFolder()
         {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), TemplateDotnetService.sa, NugetPackage.DotnetTemplatePackageId);
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), TemplateDotnetService.sa, "packages");
         }
 
         /// <summary>
