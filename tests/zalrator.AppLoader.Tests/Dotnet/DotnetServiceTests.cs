@@ -34,5 +34,14 @@ namespace zalrator.AppLoader.Tests.Dotnet
                 }
             }
         }
+
+        [Fact]
+        public void CmdRun_EndsWhenTheCommandWritesMuchToStandardError()
+        {
+            var run = new CmdService().RunAsync("python3 -c \"import sys; sys.stderr.write('e' * 200000); print('done')\"");
+
+            Assert.True(run.Wait(30000));
+            Assert.Equal("done\r\n", run.Result);
+        }
     }
 }

@@ -39,6 +39,15 @@ namespace zalrator.AppLoader.Tests.Dotnet
         }
 
         [Fact]
+        public void DecodeLine_ReadsALowerCaseTrue_AndADescriptionOfSeveralWords()
+        {
+            var option = Assert.Single(_service.DecodeLine("  -co, --console   Adds a console\r\n    Type: bool\r\n    Default: true\r\n"));
+
+            Assert.Equal("--console Adds a console True", $"{option.Name} {option.Description} {option.Value}");
+            Assert.Equal("--name : \"\"", new DotNetOptionsModel<string>() { Name = "--name" }.ToString());
+        }
+
+        [Fact]
         public void Create_MakesTheProjectInLocationSlashName()
         {
             var location = _fixture.NewFolder("create");

@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using System;
 using System.IO;
 using Xunit;
 using zalrator.AppLoader.Services;
@@ -54,6 +55,31 @@ namespace zalrator.AppLoader.Tests.Loading
             SampleAddIn.Build(path, "v3");
             Assert.True(UpdateUntil(() => updates == 1));
             Assert.Equal("v3", Run(service));
+        }
+
+        [Fact]
+        public void ShadowCopyUnload_KeepsTheEditedCopyWhenTheOriginalIsLocked()
+        {
+            var original = Path.Combine(Dir, "Plugin", "Plugin.dll");
+            Directory.CreateDirectory(Path.GetDirectoryName(original));
+            File.WriteAllText(original, "v1");
+            File.SetLastWriteTime(original, DateTime.Now.AddHours(-1));
+            var shadow = new ShadowCopyAssemblyService(original);
+            var copy = shadow.ShadowCopyLoad();
+            File.WriteAllText(copy, "edited");
+
+            ShadowCopyAssemblyService.EnableShadowCopy = true;
+            try
+            {
+                using (File.Open(original, FileMode.Open, FileAccess.Read, FileShare.None))
+                    shadow.Unload();
+                Assert.Equal("edited", File.ReadAllText(copy));
+            }
+            finally
+            {
+                ShadowCopyAssemblyService.EnableShadowCopy = false;
+                Directory.Delete(Path.GetDirectoryName(Path.GetDirectoryName(copy)), true);
+            }
         }
     }
 }

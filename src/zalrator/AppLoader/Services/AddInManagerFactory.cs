@@ -109,7 +109,8 @@ namespace zalrator.AppLoader.Services
                 var applicationRemove = addInManagerViewModel.Applications.FirstOrDefault(e => e.Name.Equals(applicationModel.Name));
                 if (applicationRemove != null)
                 {
-                    addInManagerViewModel.Applications.Remove(applicationRemove);
+                    addInManagerViewModel.Applications[addInManagerViewModel.Applications.IndexOf(applicationRemove)] = applicationModel;
+                    return;
                 }
                 addInManagerViewModel.Applications.Add(applicationModel);
             }

@@ -292,7 +292,7 @@ namespace zalrator.AppLoader.Services
         private string GetMetadataUrl(string id)
         {
             // The registration path on the public feed uses the lowercase package ID.
-            var id_lower_case = id.ToLower();
+            var id_lower_case = id.ToLowerInvariant();
             return string.Format(NUGET_REGISTRATION5_SEMVER1_METADATA, id_lower_case);
         }
 
@@ -304,12 +304,13 @@ namespace zalrator.AppLoader.Services
 
             // A prerelease upper bound loses its suffix, and then the last listed stable entry on
             // that page is preferred. For example, upper "2.0.0-beta" with stable "1.9.0" listed
-            // gives "1.9.0". With no stable entry listed it gives "2.0.0".
+            // gives "1.9.0". With no stable entry listed, or when the page's entries are not
+            // inlined (a large package), it gives "2.0.0".
             if (version.Contains("-"))
             {
                 // replace -rc -beta
                 version = version.Substring(0, version.IndexOf("-"));
-                var packageItem = item.items.LastOrDefault(i => IsValid_packageItem(i));
+                var packageItem = item.items?.LastOrDefault(i => IsValid_packageItem(i));
                 if (packageItem != null)
                 {
                     version = packageItem.catalogEntry.version;

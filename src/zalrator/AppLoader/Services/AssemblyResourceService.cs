@@ -100,7 +100,11 @@ namespace zalrator.AppLoader.Services
         {
             try
             {
-                return BitmapFrame.Create(File.OpenRead(file));
+                // Decoded at once (OnLoad), so the file is closed and not kept locked.
+                using (var stream = File.OpenRead(file))
+                {
+                    return BitmapFrame.Create(stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
+                }
             }
             catch
             {

@@ -68,7 +68,7 @@ namespace zalrator.AppLoader.Services
                 if (filename == assemblyName.CultureName)
                 {
                     // A null culture loads every culture found.
-                    if (culture != null && culture != assemblyName.CultureName)
+                    if (culture != null && !culture.Equals(assemblyName.CultureName, StringComparison.OrdinalIgnoreCase))
                         return;
 
                     Assembly assemblyLoad = null;

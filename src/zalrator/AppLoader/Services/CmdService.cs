@@ -59,27 +59,26 @@ namespace zalrator.AppLoader.Services
             return Task.Run(async () =>
             {
                 var stask = RunStart(arguments);
-                var process = Process.Start(stask);
-                var response = string.Empty;
-                // Standard output is read to the end before standard error is read.
-                using (var readerOutput = process.StandardOutput)
+                using (var process = Process.Start(stask))
                 {
-                    response = await readerOutput.ReadToEndAsync();
-                }
-                if (outputError)
-                {
-                    using (var readerError = process.StandardError)
+                    var response = string.Empty;
+                    // Standard error is read while standard output is, so a full error pipe can't
+                    // stop the child; its text is kept only when outputError is set.
+                    var errorTask = process.StandardError.ReadToEndAsync();
+                    using (var readerOutput = process.StandardOutput)
                     {
-                        var errorOutput = await readerError.ReadToEndAsync();
-                        if (!string.IsNullOrEmpty(errorOutput))
-                        {
-                            // Error text is appended only when it is non-empty, after
-                            // Resources.EndOfLine.
-                            response += $"{Resources.EndOfLine}{errorOutput}";
-                        }
+                        response = await readerOutput.ReadToEndAsync();
                     }
+                    var errorOutput = await errorTask;
+                    if (outputError && !string.IsNullOrEmpty(errorOutput))
+                    {
+                        // Error text is appended only when it is non-empty, after
+                        // Resources.EndOfLine.
+                        response += $"{Resources.EndOfLine}{errorOutput}";
+                    }
+                    process.WaitForExit();
+                    return response;
                 }
-                return response;
             });
         }
 

@@ -177,14 +177,19 @@ namespace zalrator.AppLoader.Services
             try
             {
                 commandService = new CommandService(path);
-                // If Add throws for a duplicate name, the constructed service is still returned,
-                // but it is not registered and OnAddCommand is not raised.
+                // If Add throws for a duplicate name, the constructed service is disposed and null
+                // is returned; it is not registered and OnAddCommand is not raised.
                 AddCommandService(commandService);
             }
             catch (Exception ex)
             {
                 var fileLoadException = new FileLoadException($"Error on file", path, ex);
                 Error.WriteLine("Error. LoadCommand", fileLoadException, Error.ErrorLevel.ShowError);
+                if (commandService != null && !CommandServices.ContainsValue(commandService))
+                {
+                    commandService.Dispose();
+                    commandService = null;
+                }
             }
 
             return commandService;

@@ -39,12 +39,12 @@ namespace zalrator.AppLoader.Services
         /// <inheritdoc/>
         public override string ToString()
         {
-            // Entries are numbered from 1 in list order.
+            // Entries are numbered from 1 in list order, one a line.
             string text = "";
             int index = 0;
             foreach (var item in Applications)
             {
-                text += $"{++index}: {item}";
+                text += $"{++index}: {item}{System.Environment.NewLine}";
             }
             return text ?? "";
         }

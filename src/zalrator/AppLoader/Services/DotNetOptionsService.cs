@@ -64,9 +64,8 @@ namespace zalrator.AppLoader.Services
         /// <inheritdoc/>
         public override string ToString()
         {
-            // Value must be set for every T, because ToString is called on it before the string
-            // case is quoted.
-            var value = Value.ToString();
+            // An unset Value of a reference type shows as empty text; the string case is quoted.
+            var value = Value?.ToString();
             if (typeof(T) == typeof(string))
             {
                 value = $"\"{this.Value}\"";

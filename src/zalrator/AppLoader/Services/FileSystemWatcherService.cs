@@ -39,6 +39,7 @@ namespace zalrator.AppLoader.Services
             this.fileSystemWatcher.Created += Listener_Change;
             this.fileSystemWatcher.Deleted += Listener_Change;
             this.fileSystemWatcher.Changed += Listener_Change;
+            this.fileSystemWatcher.Renamed += Listener_Change;
             this.fileSystemWatcher.Error += Listener_Error;
         }
 

@@ -63,17 +63,20 @@ namespace zalrator.AppLoader.Services
             CopyDirectory(copyOriginalPath, location);
         }
 
-        /// <summary>Copy the changed files back to the original path and delete the shadow copy</summary>
+        /// <summary>
+        /// Copy the changed files back to the original path and delete the shadow copy; when the
+        /// copy back fails, the shadow copy is kept with the edits.
+        /// </summary>
         public void Unload()
         {
             // TimeLoad filters out untouched copies, which keep their source's write time.
             // Example: loaded 10:00, edited 10:05, original 09:00, so the file is copied back.
-            if (EnableShadowCopy)
-                CopyDirectory(Location, OriginalPath, this.TimeLoad);
+            var copied = !EnableShadowCopy || CopyDirectory(Location, OriginalPath, this.TimeLoad);
 
             Message.WriteLine(Resources.ConsoleUnload + System.IO.Path.GetFileName(Path), Message.MessageLevel.ShowMessage);
 
-            DeleteDirectory(Path);
+            if (copied)
+                DeleteDirectory(Path);
         }
 
         /// <summary>
@@ -164,10 +167,10 @@ namespace zalrator.AppLoader.Services
         }
 
         /// <summary>
-        /// Any exception, including a missing source folder, is swallowed, so a copy can stop
-        /// partway without notice.
+        /// Any exception, including a missing source folder, stops the copy partway and gives
+        /// false.
         /// </summary>
-        private void CopyDirectory(string source, string destination, DateTime afterDateTime)
+        private bool CopyDirectory(string source, string destination, DateTime afterDateTime)
         {
             try
             {
@@ -176,10 +179,11 @@ namespace zalrator.AppLoader.Services
 
                 // Copy all files and folders recursively
                 CopyDirectory(sourceDirectory, destinationDirectory, afterDateTime);
+                return true;
             }
             catch
             {
-                // Ignore errors...
+                return false;
             }
         }
 

@@ -6,8 +6,8 @@ using System.Security.Cryptography.X509Certificates;
 namespace zalrator.AppLoader.Services
 {
     /// <summary>
-    /// Returns true whenever a signing certificate can be read from the file; the issuer and
-    /// subject names are only written to the log.
+    /// Returns true when a signing certificate can be read from the file and its chain builds to a
+    /// trusted root; the issuer and subject names are only written to the log.
     /// </summary>
     [Obsolete]
     internal class SignatureService
@@ -26,7 +26,10 @@ namespace zalrator.AppLoader.Services
 
                 zalrator.AppLoader.Log.WriteLine(issuer);
                 zalrator.AppLoader.Log.WriteLine(subject);
-                return true;
+                using (var chain = new X509Chain())
+                {
+                    return chain.Build(new X509Certificate2(certificate));
+                }
             }
             return false;
         }

@@ -162,9 +162,8 @@ namespace zalrator.AppLoader.Services
                     }
                     else if (TryGetType(lineInfo, "bool"))
                     {
-                        // Only the exact, case-sensitive text "True" gives true. "true" or "false"
-                        // both give false.
-                        listOption.Add(new DotNetOptionsModel<bool>() { Name = command, Description = description, Value = defaultValue.Equals("True") });
+                        // "True" in any case gives true; any other text gives false.
+                        listOption.Add(new DotNetOptionsModel<bool>() { Name = command, Description = description, Value = defaultValue.Equals("True", StringComparison.OrdinalIgnoreCase) });
                     }
                     else if (TryGetType(lineInfo, "int"))
                     {
@@ -231,14 +230,15 @@ namespace zalrator.AppLoader.Services
         }
 
         /// <summary>
-        /// Returns only the last space-separated word of the trimmed line, so "--name  The project
-        /// name" gives "name". The trimmed line must contain a space.
+        /// Returns the text after the last run of two or more spaces of the trimmed line, so
+        /// "--name  The project name" gives "The project name". Without such a run it gives the
+        /// trimmed line.
         /// </summary>
         internal static string GetDescription(string line)
         {
             line = line.Trim();
-            var index = line.LastIndexOf(" ");
-            return line.Substring(index).Trim();
+            var index = line.LastIndexOf("  ");
+            return line.Substring(index + 1).Trim();
         }
 
         internal static bool TryGetType(string line, string type)
