@@ -62,6 +62,9 @@ namespace zalrator.AppLoader.Tests.Parts
             Assert.Equal("Project name already exists.", template.Error);
 
             form.ProjectName = "NewApp";
+            // The member whose error went away is told too, so its view drops the error.
+            Assert.Equal(new[] { "ProjectName" }, changed);
+            changed.Clear();
             Assert.False(template.HasErrors);
             Assert.Empty(template.GetErrors("ProjectName").Cast<string>());
             Assert.Equal("", template.Error);

@@ -42,12 +42,14 @@ namespace System.ComponentModel.DataAnnotations
         {
             // Every change revalidates the whole object, because attributes such as
             // DirectoryFolderUnique read other properties.
+            var members = new HashSet<string>(ValidationResults.SelectMany(c => c.MemberNames));
             ValidationResults.Clear();
             Validator.TryValidateObject(Target, ValidationContext, ValidationResults, true);
 
             // The set keeps each member name once, so a member with several results raises one
-            // event.
-            foreach (var p in new HashSet<string>(ValidationResults.SelectMany(c => c.MemberNames)))
+            // event; members that had errors before are included, so a fixed member is told too.
+            members.UnionWith(ValidationResults.SelectMany(c => c.MemberNames));
+            foreach (var p in members)
             {
                 OnErrorsChanged(p);
             }
