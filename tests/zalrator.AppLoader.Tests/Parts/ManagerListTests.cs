@@ -99,6 +99,11 @@ namespace zalrator.AppLoader.Tests.Parts
             source.Sort((x, y) => string.CompareOrdinal(x.Name, y.Name));
             Assert.Equal(new[] { "Alpha", "Beta", "Gamma" }, Names(source));
             Assert.All(actions, a => Assert.Equal(NotifyCollectionChangedAction.Move, a));
+
+            // Equal items: each is looked for past the sorted part, not at an earlier equal one.
+            var letters = new ObservableCollection<string> { "b", "a", "b", "a" };
+            MvvmExtension.OrderBy(letters, s => s);
+            Assert.Equal(new[] { "a", "a", "b", "b" }, letters);
         }
     }
 }

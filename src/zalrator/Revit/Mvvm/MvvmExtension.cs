@@ -67,13 +67,13 @@ namespace zalrator.Revit.Mvvm
         /// <param name="sortableList"></param>
         private static void ApplySort<A>(this ObservableCollection<A> collection, List<A> sortableList)
         {
-            // After step i, positions 0 to i hold the sorted prefix, so later items are found past
-            // it.
+            // After step i, positions 0 to i hold the sorted prefix, so each later item is looked
+            // for past it, not at an equal item already placed.
             for (var i = 0; i < sortableList.Count; i++)
             {
-                // Each item gets one Move call, even if already in place; IndexOf inside the loop
-                // makes this quadratic in count.
-                collection.Move(collection.IndexOf(sortableList[i]), i);
+                // Each item gets one Move call, even if already in place; the copy and IndexOf
+                // inside the loop make this quadratic in count.
+                collection.Move(Array.IndexOf(collection.ToArray(), sortableList[i], i), i);
             }
         }
     }
