@@ -46,9 +46,9 @@ namespace zalrator.AppLoader.Views.Helper
                 typeof(bool),
                 typeof(BindableSelectedItemHelper));
 
-        public static string GetSelectedItem(DependencyObject dp)
+        public static object GetSelectedItem(DependencyObject dp)
         {
-            return (string)dp.GetValue(SelectedItemProperty);
+            return dp.GetValue(SelectedItemProperty);
         }
 
         public static void SetSelectedItem(DependencyObject dp, object value)
@@ -111,11 +111,18 @@ namespace zalrator.AppLoader.Views.Helper
                 item.SelectedItemChanged -= OnTreeViewSelectedItemChanged;
                 if (!GetIsUpdating(item))
                 {
-                    // Only top-level items are visited, cast to TreeViewItem; the first match is
-                    // selected and the loop stops before the items after it.
-                    foreach (TreeViewItem childItem in item.Items)
+                    // Only top-level items are visited, each through its TreeViewItem (the item
+                    // itself, or the container generated for a data item); items without a
+                    // container yet are skipped. The first match is selected and the loop stops
+                    // before the items after it.
+                    foreach (object child in item.Items)
                     {
-                        if (childItem == e.NewValue)
+                        var childItem = child as TreeViewItem ?? item.ItemContainerGenerator.ContainerFromItem(child) as TreeViewItem;
+                        if (childItem == null)
+                        {
+                            continue;
+                        }
+                        if (child == e.NewValue)
                         {
                             childItem.IsSelected = true;
                             break;
