@@ -18,6 +18,7 @@ namespace zalrator.AppLoader.Views.Helper
         /// </summary>
         protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
         {
+            base.OnSelectedItemChanged(e);
             SelectedItemEx = e.NewValue;
         }
     }
