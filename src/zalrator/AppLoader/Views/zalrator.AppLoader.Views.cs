@@ -11,6 +11,15 @@ namespace zalrator.AppLoader.Views
     /// </summary>
     public partial class AddInManagerView : Window
     {
+        static AddInManagerView()
+        {
+            // A class handler fires for every TreeViewItem in the process, not just this window,
+            // and lives as long as the process, so it is registered once and holds no window.
+            // The preview event tunnels from the outermost item to the clicked one, so the clicked
+            // item is selected last and stays selected.
+            EventManager.RegisterClassHandler(typeof(TreeViewItem), TreeViewItem.PreviewMouseRightButtonDownEvent, new RoutedEventHandler(SelectivelyIgnoreMouseButton));
+        }
+
         /// <summary>
         /// AddInManagerView
         /// </summary>
@@ -19,17 +28,12 @@ namespace zalrator.AppLoader.Views
             InitializeComponent();
             Init();
             InitializeSize();
-
-            // A class handler fires for every TreeViewItem in the process, not just this window.
-            // The preview event tunnels from the outermost item to the clicked one, so the clicked
-            // item is selected last and stays selected.
-            EventManager.RegisterClassHandler(typeof(TreeViewItem), TreeViewItem.PreviewMouseRightButtonDownEvent, new RoutedEventHandler(SelectivelyIgnoreMouseButton));
         }
 
         /// <summary>
         /// Makes right-click select the item the way left-click does.
         /// </summary>
-        private void SelectivelyIgnoreMouseButton(object sender, RoutedEventArgs e)
+        private static void SelectivelyIgnoreMouseButton(object sender, RoutedEventArgs e)
         {
             ((TreeViewItem)sender).IsSelected = true;
         }
