@@ -72,9 +72,10 @@ namespace zalrator.AppLoader.ViewModels
         {
             if (!(Window is null))
             {
-                // DialogResult must be set before Close so that ShowDialog in Show returns true.
+                // Setting DialogResult closes the dialog, so ShowDialog in Show returns true, and
+                // OnClosed has already cleared Window when Close is reached.
                 Window.DialogResult = true;
-                Window.Close();
+                Window?.Close();
             }
         }
 
