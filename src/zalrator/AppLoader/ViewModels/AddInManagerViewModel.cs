@@ -112,6 +112,7 @@ namespace zalrator.AppLoader.ViewModels
             addInManageView = new AddInManagerView();
             addInManageView.DataContext = this;
 
+            addInManageView.Closed += OnClosed;
             addInManageView.Closed += OnCommandFileUpdate;
 
             AddInputBinding(addInManageView);
@@ -258,7 +259,8 @@ namespace zalrator.AppLoader.ViewModels
 
         /// <summary>
         /// Setting DialogResult throws on a window opened with Show(); the catch treats that as the
-        /// modeless case and runs the selected command directly when dialogResult is true.
+        /// modeless case and runs the selected command directly when dialogResult is true. On a
+        /// dialog it closes the window, and OnClosed clears addInManageView before Close.
         /// </summary>
         public void Close(bool dialogResult = false)
         {
@@ -276,7 +278,7 @@ namespace zalrator.AppLoader.ViewModels
                 }
             }
 
-            addInManageView.Close();
+            addInManageView?.Close();
         }
 
         private void OnClosed(object sender, EventArgs e)
