@@ -418,7 +418,7 @@ namespace zalrator.AppLoader.ViewModels
 
         private bool RelayCommandCanOpenFolder(ApplicationModel application)
         {
-            return new OpenService().IsExistsFolder(application.Path);
+            return application != null && new OpenService().IsExistsFolder(application.Path);
         }
 
         /// <summary>
@@ -432,7 +432,7 @@ namespace zalrator.AppLoader.ViewModels
 
         private bool RelayCommandCanClearFolder(ApplicationModel application)
         {
-            return new OpenService().IsFolderNotEmpty(application.Path);
+            return application != null && new OpenService().IsFolderNotEmpty(application.Path);
         }
 
         private void RelayCommandOpenCsproj(ApplicationModel application)
