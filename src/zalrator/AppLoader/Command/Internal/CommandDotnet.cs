@@ -33,12 +33,12 @@ namespace zalrator.AppLoader.Command.Internal
             foreach (var item in list2) viewModel.Models.Add(item);
 
             // Runs off the Revit thread and waits one second, so the first project's value is set
-            // after the window has been shown.
+            // after the window has been shown; with no project there is nothing to set.
             Task.Run(async () =>
             {
                 await Task.Delay(1000);
                 var project = viewModel.Models.FirstOrDefault();
-                project.Value = $"Dotnet.Build()";
+                if (project != null) project.Value = $"Dotnet.Build()";
             });
 
             viewModel.Set("Build", "Building all Projects!");
