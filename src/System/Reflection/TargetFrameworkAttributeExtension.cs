@@ -36,10 +36,12 @@ namespace System.Reflection
             if (version is null) return "net";
             string result = netCore;
             result += version.Major.ToString();
-            // Minor is appended without a dot and only when non-zero, and Build is never used: 8.0
-            // gives net8, and 4.7.2 gives net47.
+            // Minor and Build are appended without a dot and only when non-zero: 8.0 gives net8,
+            // and 4.7.2 gives net472.
             if (version.Minor > 0)
                 result += version.Minor.ToString();
+            if (version.Build > 0)
+                result += version.Build.ToString();
             return result;
         }
 

@@ -63,7 +63,7 @@ namespace zalrator.AppLoader.Tests.Parts
             Assert.Equal("net48", TargetFrameworkUtils.TargetFramework);
             Assert.Equal(new Version(8, 0), new TargetFrameworkAttribute(".NETCoreApp,Version=v8.0") { FrameworkDisplayName = ".NET 8.0" }.GetVersion());
             Assert.Equal("net8", new Version(8, 0).ToTargetFramework());
-            Assert.Equal("net47", new TargetFrameworkAttribute(".NETFramework,Version=v4.7.2") { FrameworkDisplayName = ".NET Framework 4.7.2" }.GetTargetFramework());
+            Assert.Equal("net472", new TargetFrameworkAttribute(".NETFramework,Version=v4.7.2") { FrameworkDisplayName = ".NET Framework 4.7.2" }.GetTargetFramework());
             Assert.Equal("net", new TargetFrameworkAttribute(".NETStandard,Version=v2.0") { FrameworkDisplayName = "" }.GetTargetFramework());
             Assert.Equal("net", ((TargetFrameworkAttribute)null).GetTargetFramework());
         }
