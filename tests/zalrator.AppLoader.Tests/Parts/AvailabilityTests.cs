@@ -13,8 +13,8 @@ namespace zalrator.AppLoader.Tests.Parts
         [Theory]
         [InlineData("zalrator.AppLoader.Revit.Availability", true, true, true)]
         [InlineData("zalrator.AppLoader.Revit.AvailabilityFamily", false, false, true)]
-        [InlineData("A.AvailabilityAlways", true, true, true)]
-        [InlineData("A.AvailabilityProject", false, true, false)]
+        [InlineData("zalrator.AppLoader.Revit.AvailabilityAlways", true, true, true)]
+        [InlineData("zalrator.AppLoader.Revit.AvailabilityProject", false, true, false)]
         public void AnswersForNoProjectAndFamilyDocument(string className, bool none, bool project, bool family)
         {
             var type = Type.GetType(className + ", zalrator.AppLoader", true);

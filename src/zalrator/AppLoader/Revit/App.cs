@@ -169,7 +169,7 @@ namespace zalrator.AppLoader.Revit
                    );
 
                 new RibbonControlPanelContextMenu(_ribbonPanel.GetRibbonPanel(),
-                    new RibbonMenuItem(RevitLanguageToString.TemplateDotnet(), A.TemplateDotnetMenu.Open) {
+                    new RibbonMenuItem(RevitLanguageToString.TemplateDotnet(), TemplateDotnetMenu.Open) {
                         ToolTip = RevitLanguageToString.TemplateDotnetDescription(),
                     }
                    );

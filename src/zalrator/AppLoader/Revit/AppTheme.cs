@@ -14,11 +14,11 @@ namespace zalrator.AppLoader.Revit
         {
             // Applies the host's current theme at startup, then follows every later change through
             // ThemeChanged.
-            Theme.ThemeManager.Change(A.UIThemeService.GetTheme());
-            A.UIThemeService.AddThemeChanged(ThemeChanged);
+            Theme.ThemeManager.Change(UIThemeService.GetTheme());
+            UIThemeService.AddThemeChanged(ThemeChanged);
             return Result.Succeeded;
         }
-        void ThemeChanged(object sender, A.UIThemeService.ThemeChangedEventArgs e)
+        void ThemeChanged(object sender, UIThemeService.ThemeChangedEventArgs e)
         {
             Theme.ThemeManager.Change(e.GetTheme());
         }
@@ -27,7 +27,7 @@ namespace zalrator.AppLoader.Revit
         {
             // Disposed on shutdown so that no theme change reaches ThemeManager after the add-in
             // stops.
-            A.UIThemeService.Dispose();
+            UIThemeService.Dispose();
             return Result.Succeeded;
         }
     }

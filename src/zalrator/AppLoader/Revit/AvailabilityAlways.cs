@@ -1,7 +1,7 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
-namespace A
+namespace zalrator.AppLoader.Revit
 {
     /// <summary>
     /// Availability always enabled

@@ -1,7 +1,6 @@
 using System;
-using ThemeManager = zalrator.AppLoader.Revit.ThemeManager;
 
-namespace A
+namespace zalrator.AppLoader.Revit
 {
     /// <summary>
     /// The host's light or dark state, as Revit/ThemeManager follows it.

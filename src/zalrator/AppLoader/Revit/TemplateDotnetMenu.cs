@@ -1,6 +1,6 @@
 using zalrator.AppLoader.ViewModels;
 
-namespace A
+namespace zalrator.AppLoader.Revit
 {
     /// <summary>
     /// The ribbon panel's context-menu item for the dotnet templates.
