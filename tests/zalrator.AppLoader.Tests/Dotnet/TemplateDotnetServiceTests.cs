@@ -60,7 +60,7 @@ class Template
 
             Assert.Equal(new[] { "False  False False", "True 2.0.0 False False", "True 2.0.0 True False", "False  True True" },
                 output.TrimEnd().Split('\n'));
-            Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(home, TemplateDotnetService.sa, "packages")));
+            Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(home, TemplateDotnetService.TemplateEngineFolder, "packages")));
         }
     }
 }

@@ -25,14 +25,14 @@ namespace zalrator.AppLoader.Services
             return Task.Run(async () =>
             {
                 await Task.Delay(0);
-                var dotnetNewlService = new TemplateDotnetService();
-                if (!dotnetNewlService.Check())
+                var templateDotnetService = new TemplateDotnetService();
+                if (!templateDotnetService.Check())
                 {
-                    dotnetNewlService.Install();
+                    templateDotnetService.Install();
                 }
-                else if (dotnetNewlService.CheckLocalAndLast())
+                else if (templateDotnetService.CheckLocalAndLast())
                 {
-                    dotnetNewlService.Install();
+                    templateDotnetService.Install();
                 }
             });
         }
@@ -61,7 +61,7 @@ namespace zalrator.AppLoader.Services
 
         private string LocationFolder()
         {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), TemplateDotnetService.sa, "packages");
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), TemplateEngineFolder, "packages");
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace zalrator.AppLoader.Services
         {
             // Versions compare numerically, so 1.10.0 is greater than 1.9.0. A null or malformed
             // version makes the Version constructor throw, and the catch turns that into false.
-            var upperVersion = NugetPackageMetadataService.GetUpperVersion(PackageId);
+            var upperVersion = nugetPackageMetadataService.GetUpperVersion(PackageId);
 
             var localVersion = GetPackageInstalledVersion();
             try
@@ -143,19 +143,19 @@ namespace zalrator.AppLoader.Services
                 Directory.Delete(folder, true);
         }
 
-        private static void CmdInstall(string cmd)
+        private static void CmdInstall(string folder)
         {
             // Only the top level of the extracted folder is searched, because EnumerateFiles
             // defaults to TopDirectoryOnly.
-            foreach (var item in Directory.EnumerateFiles(cmd, InstallFilter))
+            foreach (var item in Directory.EnumerateFiles(folder, InstallFilter))
             {
                 RunCmd(item);
             }
         }
 
-        private static void CmdUninstall(string cmd)
+        private static void CmdUninstall(string folder)
         {
-            foreach (var item in Directory.EnumerateFiles(cmd, UninstallFilter))
+            foreach (var item in Directory.EnumerateFiles(folder, UninstallFilter))
             {
                 RunCmd(item);
             }
@@ -216,6 +216,6 @@ namespace zalrator.AppLoader.Services
         }
 
         private DotnetSdkService dotnetSdkService = new DotnetSdkService();
-        private NugetPackageMetadataService NugetPackageMetadataService = new NugetPackageMetadataService();
+        private NugetPackageMetadataService nugetPackageMetadataService = new NugetPackageMetadataService();
     }
 }

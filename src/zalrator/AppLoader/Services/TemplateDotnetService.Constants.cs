@@ -6,7 +6,7 @@ namespace zalrator.AppLoader.Services
         /// Folder, in the user's profile, of the dotnet CLI's template engine; `dotnet new install`
         /// keeps the installed template packages in its "packages" folder.
         /// </summary>
-        internal const string sa = ".templateengine";
+        internal const string TemplateEngineFolder = ".templateengine";
 
         /// <summary>
         /// Runs a package's script through cmd and comes back when it ends.

@@ -46,7 +46,7 @@ namespace zalrator.AppLoader.Services
             {
                 text += $"{++index}: {item}{System.Environment.NewLine}";
             }
-            return text ?? "";
+            return text;
         }
     }
 

@@ -1,6 +1,3 @@
-using System;
-using System.Windows.Forms;
-
 namespace zalrator.AppLoader
 {
     /// <summary>
@@ -9,7 +6,7 @@ namespace zalrator.AppLoader
     public class Template
     {
         /// <summary>
-        /// Pipe Name of AddIn Project 'zalrator.Revit.Templates'
+        /// Package id of the dotnet templates 'zalrator.Revit.Templates'
         /// </summary>
         public const string Name = "zalrator.Revit.Templates";
 
