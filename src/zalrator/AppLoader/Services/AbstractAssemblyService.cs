@@ -174,11 +174,11 @@ namespace zalrator.AppLoader.Services
         /// </summary>
         public string Version { get { return assembly.GetName().Version.ToString(); } }
 
-        private bool IsTypeWithInterface<A>(Type type)
+        private bool IsTypeWithInterface<T>(Type type)
         {
             // Only concrete classes count. Interfaces, abstract classes and structs are skipped,
             // and a null type gives false.
-            return typeof(A).IsAssignableFrom(type) && type.GetTypeInfo().IsClass && !type.GetTypeInfo().IsAbstract;
+            return typeof(T).IsAssignableFrom(type) && type.GetTypeInfo().IsClass && !type.GetTypeInfo().IsAbstract;
         }
         private Type[] ValidTypes(Type[] types)
         {
@@ -251,9 +251,9 @@ namespace zalrator.AppLoader.Services
         }
         public IList<T> CreateInstances<T>()
         {
-            List<T> types = new List<T>();
+            List<T> instances = new List<T>();
             if (!HasAssemblyEnabled)
-                return types;
+                return instances;
 
             try
             {
@@ -263,8 +263,7 @@ namespace zalrator.AppLoader.Services
                 {
                     if (IsTypeWithInterface<T>(type))
                     {
-                        var instanceT = assembly.CreateInstance(type.FullName, false, InstanceBindingFlags, null, null, null, null);
-                        types.Add((T)instanceT);
+                        instances.Add((T)assembly.CreateInstance(type.FullName, false, InstanceBindingFlags, null, null, null, null));
                     }
                 }
             }
@@ -272,7 +271,7 @@ namespace zalrator.AppLoader.Services
             {
                 Error.WriteLine(ErrorCreateInstance, ex, Error.ErrorLevel.ShowError);
             }
-            return types;
+            return instances;
         }
         public T CreateInstance<T>(string name)
         {
@@ -376,9 +375,7 @@ namespace zalrator.AppLoader.Services
                 {
                     var resultAssembly = assemblyLoader.LoadFile(file);
                     Message.WriteLine(string.Format(LoadReferenceFindInFolder0, resultAssembly), Message.MessageLevel.ShowMessage);
-                    {
-                        return resultAssembly;
-                    }
+                    return resultAssembly;
                 }
                 catch (Exception ex)
                 {
@@ -431,8 +428,8 @@ namespace zalrator.AppLoader.Services
             var location = assembly.Location;
 
             // LoadFile is passed so satellite files load through the current loader.
-            AssemblyResourcesService assemblyReource = new AssemblyResourcesService(cultureName, LoadFile);
-            assemblyReource.LoadFile(location);
+            AssemblyResourcesService assemblyResources = new AssemblyResourcesService(cultureName, LoadFile);
+            assemblyResources.LoadFile(location);
         }
 
         /// <summary>
@@ -455,8 +452,7 @@ namespace zalrator.AppLoader.Services
                         {
                             if (HasAttribute(type, attributeName))
                             {
-                                var fullname = type.FullName;
-                                types.Add(fullname);
+                                types.Add(type.FullName);
                             }
                         }
                     }

@@ -17,7 +17,7 @@ namespace zalrator.AppLoader.Services
         /// <summary>
         /// dotnet new uninstall {Dotnet}
         /// </summary>
-        const string CMD_UNISTALL = "dotnet new uninstall \"{0}\"";
+        const string CMD_UNINSTALL = "dotnet new uninstall \"{0}\"";
 
         /// <summary>
         /// dotnet new install {Dotnet}
@@ -98,8 +98,8 @@ namespace zalrator.AppLoader.Services
         /// <summary>
         /// New
         /// </summary>
-        public string NewWithComanyAndAuthors(string dotnet, string folder, string name, string company, string authors)
-                => New(dotnet, folder, name, "--company", company, "--authors", authors);
+        public string NewWithCompanyAndAuthors(string dotnet, string folder, string name, string company, string authors)
+                => New(dotnet, folder, name, Constant.CompanyPropertyName, company, Constant.AuthorsPropertyName, authors);
 
         /// <summary>
         /// New Template
@@ -108,13 +108,13 @@ namespace zalrator.AppLoader.Services
         {
             using (new CurrentDirectory(folder))
             {
-                var v = NewValues(args);
-                // Placeholders are {0} template, {1} folder, {2} name and {3} options. v is not
-                // sanitized again because it is already clean, and doing so would remove its
-                // quotes. The script also cds into folder, then makes and enters a subfolder named
+                var options = NewValues(args);
+                // Placeholders are {0} template, {1} folder, {2} name and {3} options. The options are
+                // not sanitized again because they are already clean, and doing so would remove
+                // their quotes. The script also cds into folder, then makes and enters a subfolder named
                 // name, so the project lands in folder\name.
-                var c = FormatRun(CMD_TEMPLATE_NEW, SanitizeArgument(dotnet), SanitizeArgument(folder), SanitizeArgument(name), v);
-                return cmd.Run(c, false);
+                var command = FormatRun(CMD_TEMPLATE_NEW, SanitizeArgument(dotnet), SanitizeArgument(folder), SanitizeArgument(name), options);
+                return cmd.Run(command, false);
             }
         }
 
@@ -126,36 +126,36 @@ namespace zalrator.AppLoader.Services
         /// <summary>
         /// Uninstall
         /// </summary>
-        public string Uninstall(string dotnet) => Run(CMD_UNISTALL, dotnet);
+        public string Uninstall(string dotnet) => Run(CMD_UNINSTALL, dotnet);
 
         #region Run
 
         private string NewValues(params object[] args)
         {
-            var v = "";
+            var options = "";
             // Arguments are read as option/value pairs. With fewer than two, no options are
             // appended.
-            if (args.Length < 2) return v;
+            if (args.Length < 2) return options;
             for (int i = 0; i < args.Length; i += 2)
             {
-                var o0 = SanitizeArgument(args[i]);
-                var o1 = SanitizeArgument(args[i + 1]);
+                var option = SanitizeArgument(args[i]);
+                var value = SanitizeArgument(args[i + 1]);
                 // Sanitizing runs first, so these added quotes are kept. Only strings are quoted,
                 // and numbers or bools go in bare.
-                if (o1 is string) o1 = $"\"{o1}\"";
+                if (value is string) value = $"\"{value}\"";
                 // For example, ("--company", "X", "--authors", "Y") gives ` --company "X"
                 // --authors "Y"` with a leading space.
-                v += $" {o0} {o1}";
+                options += $" {option} {value}";
             }
-            return v;
+            return options;
         }
 
-        private string Run(string d, params object[] args)
+        private string Run(string format, params object[] args)
         {
             // Only the arguments are sanitized. The format string is a constant and keeps its own
             // quotes.
-            var c = FormatRun(d, args.Select(SanitizeArgument).ToArray());
-            return cmd.Run(c, false);
+            var command = FormatRun(format, args.Select(SanitizeArgument).ToArray());
+            return cmd.Run(command, false);
         }
 
         private static object SanitizeArgument(object arg)
@@ -167,7 +167,7 @@ namespace zalrator.AppLoader.Services
             return arg;
         }
 
-        private string FormatRun(string d, params object[] args) => string.Format(d, args);
+        private string FormatRun(string format, params object[] args) => string.Format(format, args);
         #endregion
 
         /// <summary>
@@ -292,8 +292,7 @@ namespace zalrator.AppLoader.Services
         private string GetMetadataUrl(string id)
         {
             // The registration path on the public feed uses the lowercase package ID.
-            var id_lower_case = id.ToLowerInvariant();
-            return string.Format(NUGET_REGISTRATION5_SEMVER1_METADATA, id_lower_case);
+            return string.Format(NUGET_REGISTRATION5_SEMVER1_METADATA, id.ToLowerInvariant());
         }
 
         private string UpperVersion(NugetRegistration5 metadata)
@@ -310,7 +309,7 @@ namespace zalrator.AppLoader.Services
             {
                 // replace -rc -beta
                 version = version.Substring(0, version.IndexOf("-"));
-                var packageItem = item.items?.LastOrDefault(i => IsValid_packageItem(i));
+                var packageItem = item.items?.LastOrDefault(i => IsValidPackageItem(i));
                 if (packageItem != null)
                 {
                     version = packageItem.catalogEntry.version;
@@ -323,7 +322,7 @@ namespace zalrator.AppLoader.Services
         /// <summary>
         /// Unlisted entries and versions with a prerelease suffix are excluded.
         /// </summary>
-        private static bool IsValid_packageItem(NugetRegistrationItem i) => i.catalogEntry.listed && !i.catalogEntry.version.Contains("-");
+        private static bool IsValidPackageItem(NugetRegistrationItem i) => i.catalogEntry.listed && !i.catalogEntry.version.Contains("-");
         #endregion
 
         #region Newtonsoft removed
@@ -421,8 +420,7 @@ namespace zalrator.AppLoader.Services
             // Each download creates its own client and disposes it afterwards.
             using (var client = NewHttpClient())
             {
-                var result = await client.GetStringAsync(address);
-                return result;
+                return await client.GetStringAsync(address);
             }
         }
 

@@ -39,12 +39,12 @@ namespace zalrator.AppLoader.Services
             var filename = Path.GetFileName(path);
             var directoryName = Path.GetDirectoryName(path);
 
-            var TargetFramework = Path.GetFileName(directoryName);
+            var folderName = Path.GetFileName(directoryName);
             // Only framework folders starting with "net4" are stripped, so a "net8.0" folder stays
             // in the path.
-            if (TargetFramework.StartsWith(TargetFramework_NET4))
+            if (folderName.StartsWith(TargetFramework_NET4))
             {
-                Message.WriteLine($"{nameof(RemoveTargetFramework)}: {TargetFramework}/{filename}");
+                Message.WriteLine($"{nameof(RemoveTargetFramework)}: {folderName}/{filename}");
                 path = Path.Combine(Path.GetDirectoryName(directoryName), filename);
             }
 
@@ -55,11 +55,11 @@ namespace zalrator.AppLoader.Services
             var filename = Path.GetFileName(path);
             var directoryName = Path.GetDirectoryName(path);
 
-            var TargetFramework = Path.GetFileName(directoryName);
+            var folderName = Path.GetFileName(directoryName);
             // Any folder whose name parses as an int counts as a version folder, e.g. "2024".
-            if (IsInt(TargetFramework))
+            if (IsInt(folderName))
             {
-                Message.WriteLine($"{nameof(RemoveVersion)}: {TargetFramework}/{filename}");
+                Message.WriteLine($"{nameof(RemoveVersion)}: {folderName}/{filename}");
                 path = Path.Combine(Path.GetDirectoryName(directoryName), filename);
             }
 
@@ -68,20 +68,20 @@ namespace zalrator.AppLoader.Services
         private static bool IsInt(string text) => int.TryParse(text, out _);
         private static bool IsInt(string text, int value) => int.TryParse(text, out var result) && (result == value);
 
-        ///<inheritdoc cref = "AssemblyNameExtension.GetAssemblySimilar(string)"/>
+        ///<inheritdoc cref = "AssemblyNameExtension.GetAssemblySimilar(string, bool)"/>
         public static string GetAssemblySimilar(string baseFile, string folder, bool forceToDeleteSimilar)
         {
             Message.WriteLine($"{nameof(GetAssemblySimilar)}: {baseFile}/{folder}");
 
             // Picks the first non-empty subfolder whose name equals ProductVersion. If there is
             // none, the search falls back to "net*" folders.
-            var directories = Directory.GetDirectories(folder)
+            var versionDirectory = Directory.GetDirectories(folder)
                 .Where(e => IsInt(Path.GetFileName(e)))
                 .Where(e => Directory.GetFiles(e).Any() || Directory.GetDirectories(e).Any())
                 .Where(e => IsInt(Path.GetFileName(e), ProductVersionUtils.ProductVersion))
                 .FirstOrDefault();
 
-            if (directories is string subDirectory)
+            if (versionDirectory is string subDirectory)
             {
                 Message.WriteLine($"{nameof(GetAssemblySimilar)}: {subDirectory}", Message.MessageLevel.ShowMessage);
                 // This re-enters the file search one level down, so nested folders such as
@@ -98,21 +98,21 @@ namespace zalrator.AppLoader.Services
 
             // Only folders with files directly inside are kept. Folders starting with the current
             // framework name sort first, and the rest keep their listing order.
-            var Selection = directories
+            var selection = directories
                 .Where(e => StartWithNET(Path.GetFileName(e)))
                 .Where(e => Directory.GetFiles(e).Any())
                 .OrderByDescending(e => Path.GetFileName(e).StartsWith(currentVersion))
                 .ToList();
 
             Message.WriteLine($"{nameof(GetAssemblySimilar_Version)}: .NET={currentVersion}", Message.MessageLevel.ShowMessage);
-            foreach (var item in Selection)
+            foreach (var item in selection)
             {
                 Message.WriteLine($"{nameof(GetAssemblySimilar_Version)}: {Path.GetFileName(item)}", Message.MessageLevel.ShowMessage);
             }
 
             // Only the first candidate is searched, and its result is returned even when it is
             // null.
-            foreach (var directory in Selection)
+            foreach (var directory in selection)
             {
                 var name = Path.GetFileName(directory);
                 Message.WriteLine($"{nameof(GetAssemblySimilar_Version)}: {name}/{baseFile}", Message.MessageLevel.ShowMessage);

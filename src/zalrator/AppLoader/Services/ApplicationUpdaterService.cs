@@ -38,7 +38,7 @@ namespace zalrator.AppLoader.Services
             _DispatcherTimerService = new DispatcherTimerService(1000, false);
             _DispatcherTimerService.Tick += _DispatcherTimerService_Tick;
 
-            var viewmodel = AddInManagerFactory.GetAddInManagerViewModel();
+            AddInManagerFactory.GetAddInManagerViewModel();
             // Runs one update pass at once on the calling thread, before any timer tick.
             AddInManagerFactory.CommandFactory.RunUpdateCommandServices();
         }

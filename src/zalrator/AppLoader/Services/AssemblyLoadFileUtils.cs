@@ -14,10 +14,9 @@ namespace zalrator.AppLoader.Services
         /// <returns></returns>
         public static Assembly LoadFile(string assemblyFile)
         {
-            Assembly assembly = null;
             // LoadFile loads this exact file even when the same identity was already loaded from
             // another path. It throws rather than returning null.
-            assembly ??= Assembly.LoadFile(assemblyFile);
+            var assembly = Assembly.LoadFile(assemblyFile);
             Message.WriteLine($"LoadFile: {assembly.GetName()}");
             return assembly;
         }

@@ -59,13 +59,13 @@ namespace zalrator.AppLoader.Services
         {
             // Throws for a missing or non-assembly file before the list is touched.
             var assemblyName = AssemblyName.GetAssemblyName(assemblyPath);
-            var IAssemblyLoader = Get(assemblyName);
-            if (IAssemblyLoader == null)
+            var assemblyLoader = Get(assemblyName);
+            if (assemblyLoader == null)
             {
-                IAssemblyLoader = CreateLoader(assemblyPath);
-                AssemblyLoaders.Add(IAssemblyLoader);
+                assemblyLoader = CreateLoader(assemblyPath);
+                AssemblyLoaders.Add(assemblyLoader);
             }
-            return IAssemblyLoader;
+            return assemblyLoader;
         }
 
         /// <summary>
@@ -85,10 +85,10 @@ namespace zalrator.AppLoader.Services
         /// <param name="assemblyName"></param>
         public static void Unload(AssemblyName assemblyName)
         {
-            var IAssemblyLoader = Get(assemblyName);
-            if (IAssemblyLoader == null) return;
-            IAssemblyLoader.Unload();
-            AssemblyLoaders.Remove(IAssemblyLoader);
+            var assemblyLoader = Get(assemblyName);
+            if (assemblyLoader == null) return;
+            assemblyLoader.Unload();
+            AssemblyLoaders.Remove(assemblyLoader);
         }
 
         /// <summary>
@@ -122,9 +122,9 @@ namespace zalrator.AppLoader.Services
         {
             // A loader's Unload must not call back into this factory's Unload methods, because
             // changing the list during this loop throws.
-            foreach (var IAssemblyLoader in AssemblyLoaders)
+            foreach (var assemblyLoader in AssemblyLoaders)
             {
-                IAssemblyLoader.Unload();
+                assemblyLoader.Unload();
             }
             AssemblyLoaders.Clear();
         }

@@ -11,7 +11,7 @@ namespace zalrator.AppLoader.Services
     /// </summary>
     public static class AssemblyNameExtension
     {
-        private const string DevFile = $".Dev";
+        private const string DevFile = ".Dev";
 
         /// <summary>
         /// Get Assembly InternalName from Assembly Path.
@@ -75,7 +75,7 @@ namespace zalrator.AppLoader.Services
 
             // Only top-level dlls are compared, by internal name and ignoring case. The newest
             // write time comes first, so the latest build wins.
-            var files = Directory.GetFiles(folder, $"*.dll")
+            var files = Directory.GetFiles(folder, "*.dll")
                 .Where(e => GetAssemblyInternalName(e).Equals(assemblyInternalName, StringComparison.OrdinalIgnoreCase))
                 .OrderByDescending(e => new FileInfo(e).LastWriteTime.Ticks)
                 .ToList();

@@ -114,8 +114,7 @@ namespace zalrator.AppLoader.Services
 
         public BitmapSource GetImage()
         {
-            string name = Values.ResourceImage;
-            return GetBitmapSource(name);
+            return GetBitmapSource(Values.ResourceImage);
         }
 
         /// <summary>

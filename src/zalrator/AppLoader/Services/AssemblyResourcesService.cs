@@ -60,12 +60,12 @@ namespace zalrator.AppLoader.Services
         {
             try
             {
-                var filename = Path.GetFileName(Path.GetDirectoryName(file));
+                var folderName = Path.GetFileName(Path.GetDirectoryName(file));
                 var assemblyName = AssemblyName.GetAssemblyName(file);
                 // A dll loads only when its folder name equals its culture exactly, case included,
                 // e.g. "fr/App.resources.dll" with culture "fr". Neutral assemblies have an empty
                 // culture and never match.
-                if (filename == assemblyName.CultureName)
+                if (folderName == assemblyName.CultureName)
                 {
                     // A null culture loads every culture found.
                     if (culture != null && !culture.Equals(assemblyName.CultureName, StringComparison.OrdinalIgnoreCase))

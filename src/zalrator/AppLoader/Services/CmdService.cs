@@ -58,8 +58,8 @@ namespace zalrator.AppLoader.Services
         {
             return Task.Run(async () =>
             {
-                var stask = RunStart(arguments);
-                using (var process = Process.Start(stask))
+                var processStartInfo = RunStart(arguments);
+                using (var process = Process.Start(processStartInfo))
                 {
                     var response = string.Empty;
                     // Standard error is read while standard output is, so a full error pipe can't

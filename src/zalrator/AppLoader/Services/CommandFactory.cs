@@ -1,7 +1,6 @@
 using zalrator.Revit.Async;
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -43,7 +42,7 @@ namespace zalrator.AppLoader.Services
                 // Find ronames ex: File.resources to File only if contais on AssemblyServices
                 var replaceName = name.Replace(resources, string.Empty);
                 // Matches only when a service's Name is the assembly name plus ".dll".
-                if (CommandServices.TryGetValue(replaceName + ".dll", out var commandService))
+                if (CommandServices.TryGetValue(replaceName + Constant.AddinFileExtension, out var commandService))
                 {
                     commandService.LoadResources(culture);
                 }
@@ -183,7 +182,7 @@ namespace zalrator.AppLoader.Services
             }
             catch (Exception ex)
             {
-                var fileLoadException = new FileLoadException($"Error on file", path, ex);
+                var fileLoadException = new FileLoadException("Error on file", path, ex);
                 Error.WriteLine("Error. LoadCommand", fileLoadException, Error.ErrorLevel.ShowError);
                 if (commandService != null && !CommandServices.ContainsValue(commandService))
                 {
@@ -207,7 +206,6 @@ namespace zalrator.AppLoader.Services
             // Update runs only when FileUpdated reports a change.
             if (commandService.FileUpdated())
             {
-                var watcher = Stopwatch.StartNew();
                 try
                 {
                     if (commandService.Update())

@@ -183,12 +183,12 @@ namespace zalrator.AppLoader.Services
         {
             try
             {
-                var application_instance = CreateInstance<IExternalDBApplication>(fullname);
-                if (application_instance is IExternalDBApplication application_load)
+                var instance = CreateInstance<IExternalDBApplication>(fullname);
+                if (instance is IExternalDBApplication loadedApplication)
                 {
-                    LoadedDBApplications.Add(application_load);
-                    ExternalDBApplicationResult result = application_load.OnStartup(application);
-                    Message.WriteLine(string.Format(Resources.ConsoleDBLoaded, application_load), Message.MessageLevel.ShowMessage);
+                    LoadedDBApplications.Add(loadedApplication);
+                    ExternalDBApplicationResult result = loadedApplication.OnStartup(application);
+                    Message.WriteLine(string.Format(Resources.ConsoleDBLoaded, loadedApplication), Message.MessageLevel.ShowMessage);
                     return result;
                 }
             }
@@ -282,12 +282,12 @@ namespace zalrator.AppLoader.Services
         {
             try
             {
-                var application_instance = CreateInstance<IExternalApplication>(fullname);
-                if (application_instance is IExternalApplication application_load)
+                var instance = CreateInstance<IExternalApplication>(fullname);
+                if (instance is IExternalApplication loadedApplication)
                 {
-                    LoadedApplications.Add(application_load);
-                    var result = application_load.OnStartup(application);
-                    Message.WriteLine(string.Format(Resources.ConsoleLoaded, application_load), Message.MessageLevel.ShowMessage);
+                    LoadedApplications.Add(loadedApplication);
+                    var result = loadedApplication.OnStartup(application);
+                    Message.WriteLine(string.Format(Resources.ConsoleLoaded, loadedApplication), Message.MessageLevel.ShowMessage);
                     return result;
                 }
                 return Result.Cancelled;
@@ -303,10 +303,10 @@ namespace zalrator.AppLoader.Services
         {
             try
             {
-                var application_instance = CreateInstance<IExternalApplication>(fullname);
-                if (application_instance != null)
+                var instance = CreateInstance<IExternalApplication>(fullname);
+                if (instance != null)
                 {
-                    return application_instance.OnShutdown(application);
+                    return instance.OnShutdown(application);
                 }
                 return Result.Cancelled;
             }

@@ -19,7 +19,7 @@ namespace zalrator.AppLoader.Services
             this._dispatcherTimer.Tick += this.DispatcherTimer_Tick;
             // One millisecond is 10,000 TimeSpan ticks, so the default of 1000 gives a one-second
             // interval. The timer starts as soon as it is constructed.
-            this._dispatcherTimer.Interval = new TimeSpan(millis * 10000);
+            this._dispatcherTimer.Interval = new TimeSpan(millis * TimeSpan.TicksPerMillisecond);
             this._dispatcherTimer.Start();
         }
 

@@ -146,7 +146,7 @@ namespace zalrator.AppLoader.Services
             {
                 // Shell failures are reported through Error at ShowError level instead of being
                 // thrown.
-                Error.WriteLine($"[OpenService] OpenPath", e, Error.ErrorLevel.ShowError);
+                Error.WriteLine("[OpenService] OpenPath", e, Error.ErrorLevel.ShowError);
             }
         }
 

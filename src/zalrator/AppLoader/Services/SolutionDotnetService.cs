@@ -89,7 +89,7 @@ namespace zalrator.AppLoader.Services
         public string Create(DotnetModel dotnetModel, string location, string projectName, string company, string authors)
         {
             // The SDK output is returned with surrounding whitespace removed.
-            var response = this._dotnetSdkService.NewWithComanyAndAuthors(dotnetModel.Solution, location, projectName, company, authors);
+            var response = this._dotnetSdkService.NewWithCompanyAndAuthors(dotnetModel.Solution, location, projectName, company, authors);
             return response.Trim();
         }
 

@@ -38,7 +38,7 @@ namespace zalrator.AppLoader.Command.Internal
             {
                 await Task.Delay(1000);
                 var project = viewModel.Models.FirstOrDefault();
-                if (project != null) project.Value = $"Dotnet.Build()";
+                if (project != null) project.Value = "Dotnet.Build()";
             });
 
             viewModel.Set("Build", "Building all Projects!");

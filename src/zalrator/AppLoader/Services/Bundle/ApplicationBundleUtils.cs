@@ -103,11 +103,11 @@ namespace zalrator.AppLoader.Services.Bundle
                 }
                 // If completion has not arrived three seconds after an exception, the task faults
                 // with it. TrySet makes the first outcome win.
-                var cancelationTokenSource = new CancellationTokenSource(TimeSpan.FromSeconds(3));
-                cancelationTokenSource.Token.Register(() =>
+                var cancellationTokenSource = new CancellationTokenSource(TimeSpan.FromSeconds(3));
+                cancellationTokenSource.Token.Register(() =>
                 {
                     taskCompletionSource?.TrySetException(e);
-                    cancelationTokenSource.Dispose();
+                    cancellationTokenSource.Dispose();
                 });
             };
 
@@ -115,7 +115,7 @@ namespace zalrator.AppLoader.Services.Bundle
             // A refused start completes the task with false right away.
             if (!bundleService.Download(url))
             {
-                Console.WriteLine($"Download Fail");
+                Console.WriteLine("Download Fail");
                 taskCompletionSource.TrySetResult(false);
             }
 
