@@ -79,7 +79,7 @@ namespace zalrator.AppLoader.Services
             }
             catch (Exception ex)
             {
-                _applicationModel.Items.Add(ErrorModel(Resources.ConsoleLoadedCommads, OriginalPath, ex));
+                _applicationModel.Items.Add(ErrorModel(Resources.ConsoleLoadedCommands, OriginalPath, ex));
             }
 
             return _applicationModel;

@@ -11,8 +11,8 @@ namespace zalrator.AppLoader.Services
         /// Any nonzero GetKeyState result counts, so a held key reads as true as well as a toggled
         /// one.
         /// </summary>
-        public static bool CapsLock => unchecked(((ushort)GetKeyState(0x14))) != 0;
-        public static bool NumLock => unchecked(((ushort)GetKeyState(0x90))) != 0;
-        public static bool ScrollLock => unchecked(((ushort)GetKeyState(0x91))) != 0;
+        public static bool CapsLock => GetKeyState(0x14) != 0;
+        public static bool NumLock => GetKeyState(0x90) != 0;
+        public static bool ScrollLock => GetKeyState(0x91) != 0;
     }
 }

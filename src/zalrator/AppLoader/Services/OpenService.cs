@@ -26,8 +26,8 @@ namespace zalrator.AppLoader.Services
             // and the bin folder itself is kept.
             if (Path.GetFileName(path).StartsWith("bin"))
             {
-                string[] directorys = Directory.GetDirectories(Path.GetDirectoryName(path), "obj*");
-                foreach (var directory in directorys)
+                string[] directories = Directory.GetDirectories(Path.GetDirectoryName(path), "obj*");
+                foreach (var directory in directories)
                 {
                     // Files are deleted one by one first, so unlocked files go even when a locked
                     // one makes the folder delete fail.

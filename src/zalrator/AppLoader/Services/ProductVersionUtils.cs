@@ -16,8 +16,8 @@ namespace zalrator.AppLoader.Services
             // Returns 0 when no loaded assembly name starts with "Revit".
             var assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name.StartsWith("Revit"));
             if (assembly == null) return 0;
-            var fileVersion = assembly.GetName().Version;
-            int productVersion = fileVersion.Major;
+            var version = assembly.GetName().Version;
+            int productVersion = version.Major;
             // Short majors are widened, for example 24 becomes 2024, while 2024 stays 2024.
             if (productVersion < 2000)
                 productVersion = productVersion + 2000;

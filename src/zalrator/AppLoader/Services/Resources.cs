@@ -10,7 +10,7 @@ namespace zalrator.AppLoader.Services
         /// <summary>Listing the console DB applications failed.</summary>
         public const string ConsoleLoadedDBApps = "Console DBApplications";
         /// <summary>Listing the commands failed.</summary>
-        public const string ConsoleLoadedCommads = "Commands";
+        public const string ConsoleLoadedCommands = "Commands";
         /// <summary>A console application started: {0}.</summary>
         public const string ConsoleLoaded = "Console Application loaded: {0}";
         /// <summary>A console application failed to start.</summary>

@@ -255,12 +255,7 @@ namespace zalrator.AppLoader.Services
                 var fileInfoCopy = new FileInfo(fileCopyPath);
                 if (fileInfoCopy.Exists)
                 {
-                    bool copy = true;
-
                     if (fileInfoCopy.LastWriteTime <= fi.LastWriteTime)
-                        copy = false;
-
-                    if (copy == false)
                         continue;
                 }
                 // Put message to say file is copy

@@ -53,8 +53,8 @@ namespace zalrator.AppLoader.Services
         /// </summary>
         private string GetIssuer(X509Certificate certificate)
         {
-            var splitis = SplitSeparator(certificate.Issuer);
-            return GetStartsWithIgnoreCase(splitis, Values.SignatureCN);
+            var parts = SplitSeparator(certificate.Issuer);
+            return GetStartsWithIgnoreCase(parts, Values.SignatureCN);
         }
 
         /// <summary>
@@ -62,22 +62,21 @@ namespace zalrator.AppLoader.Services
         /// </summary>
         private string GetSubject(X509Certificate certificate)
         {
-            var splitis = SplitSeparator(certificate.Subject);
-            return GetStartsWithIgnoreCase(splitis, Values.SignatureCN);
+            var parts = SplitSeparator(certificate.Subject);
+            return GetStartsWithIgnoreCase(parts, Values.SignatureCN);
         }
 
         /// <summary>
-        /// Get strartWith from array with CN
+        /// Get startsWith from array with CN
         /// </summary>
         private string GetStartsWithIgnoreCase(IEnumerable<string> array, string cn)
         {
-            var search = cn;
             // Returns the remainder after the cn prefix of the first matching part, or null when
             // none matches.
-            var result = array.FirstOrDefault(item => item.StartsWith(search));
+            var result = array.FirstOrDefault(item => item.StartsWith(cn));
             if (result != null)
             {
-                return result.Remove(0, search.Length);
+                return result.Remove(0, cn.Length);
             }
             return null;
         }

@@ -5,7 +5,7 @@ namespace zalrator.AppLoader.Services
 {
     public static class TargetFrameworkUtils
     {
-        private static string GetTargetFrameworkUtils()
+        private static string GetTargetFramework()
         {
             // The attribute on the assembly defining TargetFrameworkAttribute takes priority, and
             // this assembly's own attribute is the fallback.
@@ -15,7 +15,7 @@ namespace zalrator.AppLoader.Services
         /// <summary>
         /// Resolved once at type initialisation.
         /// </summary>
-        private static readonly string _TargetFramework = GetTargetFrameworkUtils();
+        private static readonly string _TargetFramework = GetTargetFramework();
         public static string TargetFramework => _TargetFramework;
     }
 }

@@ -1,4 +1,3 @@
-using zalrator.AppLoader.Services;
 using System;
 using System.ComponentModel;
 using System.Reflection;
@@ -12,7 +11,7 @@ namespace zalrator.AppLoader.Services
         /// </summary>
         public static ITypeInfo GetTypeInfo(Type type)
         {
-            var typeInfo = new AppLoader.Services.TypeInfo()
+            var typeInfo = new TypeInfo()
             {
                 Type = type,
                 Name = type.Name,

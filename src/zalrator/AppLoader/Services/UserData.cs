@@ -1,7 +1,7 @@
 namespace zalrator.AppLoader.Services
 {
     /// <summary>
-    /// Profile fields filled by JsonUtils.Deserialize in UserService. ToString shows "Name -
+    /// Profile fields filled by JsonHelper.Deserialize in UserService. ToString shows "Name -
     /// Company".
     /// </summary>
     public class UserData

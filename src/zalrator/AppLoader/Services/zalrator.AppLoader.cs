@@ -187,21 +187,21 @@ namespace zalrator.AppLoader
         }
 
         /// <summary>
-        /// Find all types <see cref="Autodesk.Revit.UI.IExternalApplication"/> and creates the <see cref="IList{Autodesk.Revit.UI.IExternalApplication}"/>.
+        /// Find all types <see cref="Autodesk.Revit.UI.IExternalApplication"/> and creates the <see cref="IList{T}"/> of <see cref="Autodesk.Revit.UI.IExternalApplication"/>.
         /// </summary>
         void InitExternalApplicationList()
         {
             // Type of IExternalApplication
-            var IExternalApplicationType = typeof(Autodesk.Revit.UI.IExternalApplication);
+            var externalApplicationType = typeof(Autodesk.Revit.UI.IExternalApplication);
             // Assembly currently executing
-            var IExternalApplicationAssembly = System.Reflection.Assembly.GetExecutingAssembly();
+            var assembly = System.Reflection.Assembly.GetExecutingAssembly();
 
             // Picks up every non-obsolete IExternalApplication in this assembly, ApiApplication
             // included. GetTypes order is not specified, so start order should not be relied on.
             // Each type needs a public parameterless constructor. An exception here escapes the
             // App constructor and no module loads.
-            ExternalApplicationList = IExternalApplicationAssembly.GetTypes()
-                .Where(_ => IExternalApplicationType.IsAssignableFrom(_)) // Has to be IExternalApplication
+            ExternalApplicationList = assembly.GetTypes()
+                .Where(_ => externalApplicationType.IsAssignableFrom(_)) // Has to be IExternalApplication
                 .Where(_ => _ != this.GetType()) // Not same type of App
                 .Where(_ => !_.GetCustomAttributes().Any(a => a.GetType().Equals(typeof(ObsoleteAttribute)))) // Object not have ObsoleteAttribute
                 .Select(_ => Activator.CreateInstance(_) as Autodesk.Revit.UI.IExternalApplication) // Create Object
