@@ -32,8 +32,8 @@ namespace System.Reflection
         /// <returns></returns>
         public static string ToTargetFramework(this Version? version)
         {
-            // A missing version gives the bare prefix, the same text as netCore.
-            if (version is null) return "net";
+            // A missing version gives the bare prefix.
+            if (version is null) return netCore;
             string result = netCore;
             result += version.Major.ToString();
             // Minor and Build are appended without a dot and only when non-zero: 8.0 gives net8,

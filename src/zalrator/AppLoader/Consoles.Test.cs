@@ -58,8 +58,7 @@ namespace zalrator.AppLoader
         public static void LevelChange()
         {
             // Toggles between the two test levels.
-            var temp = _TestLevel;
-            switch (temp)
+            switch (_TestLevel)
             {
                 case TestLevel.MultiVersion:
                     _TestLevel = TestLevel.MonoVersion;

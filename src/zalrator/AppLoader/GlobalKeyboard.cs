@@ -5,7 +5,6 @@ using System;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Input;
-using Environment = zalrator.AppLoader.Services.ReferenceEnvironment;
 
 namespace zalrator.AppLoader
 {
@@ -79,8 +78,8 @@ namespace zalrator.AppLoader
                         if (e.Key == Key.F6)
                         {
                             // Reads the current setting and writes back its inverse.
-                            var enabled = !Environment.UseLocalReferences();
-                            Environment.UseLocalReferences(enabled);
+                            var enabled = !ReferenceEnvironment.UseLocalReferences();
+                            ReferenceEnvironment.UseLocalReferences(enabled);
                             var enabledString = enabled ? "Enabled" : "Disabled";
                             Message.WriteLine($"Local Reference: {enabledString}", Message.MessageLevel.NotShowMessage);
                         }

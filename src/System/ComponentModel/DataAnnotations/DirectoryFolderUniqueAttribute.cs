@@ -42,10 +42,9 @@ namespace System.ComponentModel.DataAnnotations
                 string directory = propertyInfo.GetValue(validationContext.ObjectInstance, null)?.ToString();
                 if (!string.IsNullOrEmpty(directory) && Directory.Exists(directory))
                 {
-                    var folder = directory;
                     // The value is valid only when no such subfolder exists yet; e.g. directory
                     // "Projects" with text "NewApp" checks "Projects\NewApp".
-                    if (Directory.Exists(Path.Combine(folder, text)))
+                    if (Directory.Exists(Path.Combine(directory, text)))
                     {
                         return new ValidationResult(ErrorMessage ?? $"The folder name already exists.", new[] { validationContext.MemberName });
                     }

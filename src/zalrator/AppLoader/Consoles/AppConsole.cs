@@ -25,10 +25,10 @@ namespace zalrator.AppLoader.Consoles
         /// <summary>
         /// Console Instance
         /// </summary>
-        /// <param name="_application"></param>
-        public AppConsole(UIControlledApplication _application)
+        /// <param name="application"></param>
+        public AppConsole(UIControlledApplication application)
         {
-            _Application = _application;
+            _Application = application;
             // Constructing the interceptor redirects Console.Out and Console.Error and adds a
             // debug listener at once.
             _Interceptor = new ConsoleOutInterceptor(this);

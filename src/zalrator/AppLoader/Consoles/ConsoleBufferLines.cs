@@ -45,12 +45,12 @@ namespace zalrator.AppLoader.Consoles
         /// </summary>
         private void Resize()
         {
-            int removeSize = Lines.Count;
+            int count = Lines.Count;
             // Example: LineMax 1000 and 1003 lines remove the first 3; a lower LineMax takes
             // effect on the next Add or Get.
-            if (removeSize > LineMax)
+            if (count > LineMax)
             {
-                Lines.RemoveRange(0, System.Math.Max(0, removeSize - LineMax));
+                Lines.RemoveRange(0, System.Math.Max(0, count - LineMax));
             }
         }
 

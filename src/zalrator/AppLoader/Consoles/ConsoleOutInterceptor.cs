@@ -48,13 +48,11 @@ namespace zalrator.AppLoader.Consoles
         /// </summary>
         public static Guid GetGuid()
         {
-            var guidOutput = "9D136C52-6B75-40E1-9573-A736953C4928";
-            return new Guid(guidOutput);
+            return new Guid(DefaultValue.DockablePaneId);
         }
         public static string GetName()
         {
-            var outputName = "Console";
-            return outputName;
+            return "Console";
         }
     }
 }

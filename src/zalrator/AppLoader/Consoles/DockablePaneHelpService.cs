@@ -66,7 +66,7 @@ namespace zalrator.AppLoader.Consoles
             if (RibbonTabAddins == default)
                 return false;
 
-            this.uiApp.ViewActivating += UIApp_SelectionChanged;
+            this.uiApp.ViewActivating += UIApp_ViewActivating;
             this.uiApp.ViewActivated += UIApp_ViewActivated;
             IsStarted = true;
             return true;
@@ -81,13 +81,13 @@ namespace zalrator.AppLoader.Consoles
             if (RibbonTabAddins == default)
                 return false;
 
-            this.uiApp.ViewActivating -= UIApp_SelectionChanged;
+            this.uiApp.ViewActivating -= UIApp_ViewActivating;
             this.uiApp.ViewActivated -= UIApp_ViewActivated;
             IsStarted = false;
             return true;
         }
 
-        private void UIApp_SelectionChanged(object sender, ViewActivatingEventArgs e)
+        private void UIApp_ViewActivating(object sender, ViewActivatingEventArgs e)
         {
             if (!CheckCrashPossible())
                 return;

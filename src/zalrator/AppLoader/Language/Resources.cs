@@ -26,11 +26,11 @@ namespace zalrator.AppLoader.Language
         /// <summary>Loading a reference file failed (followed by its name).</summary>
         public const string LoadReferenceErrorLoadFile0 = "Error on load the referenced file: ";
         /// <summary>A reference the loader could not load: {0}.</summary>
-        public const string LoadReferenceNotFinded0 = "Referenced Assembly not loaded: {0}";
+        public const string LoadReferenceNotFound0 = "Referenced Assembly not loaded: {0}";
         /// <summary>Reading the attributes of a class failed: {0} the class, {1} the error.</summary>
         public const string Error0Class0 = "Error on class {0}: {1}";
         /// <summary>An application could not be loaded.</summary>
-        public const string ErroApplicationUnLoad = "Application not loaded.";
+        public const string ErrorApplicationUnLoad = "Application not loaded.";
         /// <summary>Putting an application in the list failed.</summary>
         public const string ErrorFind = "Error on find the application.";
     }

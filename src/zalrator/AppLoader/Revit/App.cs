@@ -63,8 +63,8 @@ namespace zalrator.AppLoader.Revit
 
             _disposables.Add(new Consoles.AppConsole(application));
 
-            var apsAppLoader = new zalrator.AppLoader.Services.ApplicationUpdaterService();
-            _disposables.Add(apsAppLoader);
+            var applicationUpdaterService = new ApplicationUpdaterService();
+            _disposables.Add(applicationUpdaterService);
 
             // Exceptions that reach the ribbon control's dispatcher go to ForgeExceptionHandling.
             // The service is disposed with the rest on shutdown.
@@ -136,11 +136,11 @@ namespace zalrator.AppLoader.Revit
 
         void RunAfterInitialized(RibbonPanel ribbonPanel)
         {
-            var tabName = ribbonPanel.GetRibbonPanel().Tab;
+            var tab = ribbonPanel.GetRibbonPanel().Tab;
             // Sorts every panel in the tab by title, then moves this panel to the first position.
-            tabName.SetPanelsOrderByTitle();
+            tab.SetPanelsOrderByTitle();
 
-            var findPanel = tabName.Panels.FirstOrDefault(panel => panel.Source.Title == panelName);
+            var findPanel = tab.Panels.FirstOrDefault(panel => panel.Source.Title == panelName);
             // If no panel has this title, the sorted order is left as is.
             if (findPanel is null)
             {

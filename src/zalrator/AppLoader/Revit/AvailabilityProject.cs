@@ -17,7 +17,7 @@ namespace zalrator.AppLoader.Revit
                 return false;
             if (applicationData.ActiveUIDocument.Document is null)
                 return false;
-            if (applicationData.ActiveUIDocument.Document.IsFamilyDocument == true)
+            if (applicationData.ActiveUIDocument.Document.IsFamilyDocument)
                 return false;
             return true;
         }

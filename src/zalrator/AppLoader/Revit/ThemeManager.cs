@@ -56,14 +56,10 @@ namespace zalrator.AppLoader.Revit
             if (propInfo is null)
                 return defaultColor;
 
-            Color backgroundSnapShotColor;
             object propValue = propInfo.GetValue(_Theme);
             if (propValue is Color color)
-                backgroundSnapShotColor = color;
-            else
-                return defaultColor;
-
-            return backgroundSnapShotColor;
+                return color;
+            return defaultColor;
         }
 
         private static bool GetIsDark()

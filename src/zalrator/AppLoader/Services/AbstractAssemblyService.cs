@@ -392,7 +392,7 @@ namespace zalrator.AppLoader.Services
             }
             catch 
             {
-                Error.WriteLine(string.Format(LoadReferenceNotFinded0, assemblyName), Error.ErrorLevel.ShowError);
+                Error.WriteLine(string.Format(LoadReferenceNotFound0, assemblyName), Error.ErrorLevel.ShowError);
             }
             // If the load fails, an assembly with the same full name already held by the loader is
             // reused. Otherwise the result is null.

@@ -69,7 +69,7 @@ namespace zalrator.AppLoader.Services
         {
             if (applicationModel == null)
             {
-                Error.WriteLine(Language.Resources.ErroApplicationUnLoad, Error.ErrorLevel.ShowError);
+                Error.WriteLine(Language.Resources.ErrorApplicationUnLoad, Error.ErrorLevel.ShowError);
                 return;
             }
 
@@ -97,7 +97,7 @@ namespace zalrator.AppLoader.Services
         {
             if (applicationModel == null)
             {
-                Error.WriteLine(Language.Resources.ErroApplicationUnLoad, Error.ErrorLevel.ShowError);
+                Error.WriteLine(Language.Resources.ErrorApplicationUnLoad, Error.ErrorLevel.ShowError);
                 return;
             }
 

@@ -46,8 +46,7 @@ namespace zalrator.AppLoader.Theme
             GetWindowsTheme().Add(window);
             window.Loaded += (s, e) =>
             {
-                var newIsDark = Control.IsDark;
-                WindowTheme(window, newIsDark);
+                WindowTheme(window, Control.IsDark);
             };
             window.Unloaded += (s, e) =>
             {

@@ -336,7 +336,7 @@ namespace zalrator.AppLoader.ViewModels
         public IRelayCommand CommandApplicationFilter => new RelayCommand(RelayCommandApplicationFilter);
         public IRelayCommand CommandCreateSolution => new RelayCommand(RelayCommandCreateSolution);
         public IRelayCommand CommandLoad => new RelayCommand(RelayCommandLoad);
-        public IRelayCommand CommandExecute => new RelayCommand<CommandModel>(RelayCommandExecute, RelayCommandCanLoad);
+        public IRelayCommand CommandExecute => new RelayCommand<CommandModel>(RelayCommandExecute, RelayCommandCanExecute);
         public IRelayCommand CommandOpenFolder => new RelayCommand<ApplicationModel>(RelayCommandOpenFolder, RelayCommandCanOpenFolder);
         public IRelayCommand CommandClearFolder => new RelayCommand<ApplicationModel>(RelayCommandClearFolder, RelayCommandCanClearFolder);
         public IRelayCommand CommandOpenSolution => new RelayCommand<ApplicationModel>(RelayCommandOpenSolution, RelayCommandCanOpenSolution);
@@ -396,10 +396,9 @@ namespace zalrator.AppLoader.ViewModels
             ApplicationFilter = !ApplicationFilter;
         }
 
-        private bool RelayCommandCanLoad(CommandModel commandModel)
+        private bool RelayCommandCanExecute(CommandModel commandModel)
         {
-            return commandModel != null &&
-                   commandModel != null;
+            return commandModel != null;
         }
 
         /// <summary>
@@ -453,13 +452,12 @@ namespace zalrator.AppLoader.ViewModels
             return new OpenService().IsExistsSolution(application.Path);
         }
 
-        private bool RelayCommandCanRemove(ApplicationModel application)
+        private bool RelayCommandCanEnableDisable(ApplicationModel application)
         {
-            return application != null &&
-                   application != null;
+            return application != null;
         }
 
-        public ICommand CommandEnableDisable => new RelayCommand<ApplicationModel>(RelayCommandRevert, RelayCommandCanRemove);
+        public ICommand CommandEnableDisable => new RelayCommand<ApplicationModel>(RelayCommandRevert, RelayCommandCanEnableDisable);
 
         private void RelayCommandRevert(ApplicationModel application)
         {

@@ -93,8 +93,8 @@ namespace zalrator.AppLoader.ViewModels
 
                 await Task.Delay(1000);
 
-                var sucess = await ApplicationBundleUtils.DownloadAsync(path, bundlePath);
-                var message = sucess ? "Success" : "Failure";
+                var success = await ApplicationBundleUtils.DownloadAsync(path, bundlePath);
+                var message = success ? "Success" : "Failure";
 
                 Console.WriteLine($"[Bundle] {message}");
                 Message = message;

@@ -69,17 +69,17 @@ namespace zalrator.AppLoader.ViewModels
         /// Returns false without showing the dialog when no templates are listed; otherwise returns
         /// the dialog's own result.
         /// </summary>
-        public System.Nullable<bool> ShowDialog()
+        public bool? ShowDialog()
         {
             var dotnetSdkService = new DotnetSdkService();
-            bool ver = dotnetSdkService.HasDotnetSdkVersionGreater(new Version(8, 0));
+            bool hasSdkVersion = dotnetSdkService.HasDotnetSdkVersionGreater(new Version(Template.Sdk.MajorVersion, 0));
 
             if (Solutions.Count == 0)
             {
                 string message = Resources.DotnetNotFoundMessage;
                 // If the SDK version check also fails, its message is put in front of the
                 // not-found message, so one notice covers both.
-                if (!ver)
+                if (!hasSdkVersion)
                 {
                     message = Resources.DotnetSdkVersionNotFoundMessage + message;
                 }
@@ -91,7 +91,7 @@ namespace zalrator.AppLoader.ViewModels
             _dialog = new CreateSolutionView();
 
             _dialog.DataContext = this;
-            if (!ver)
+            if (!hasSdkVersion)
             {
                 // The version warning waits for Loaded so it shows over the dialog, not before it.
                 _dialog.Loaded += DialogView_Loaded;
@@ -120,12 +120,12 @@ namespace zalrator.AppLoader.ViewModels
             window.Topmost = true;
         }
 
-        private void OnClose(bool dialog = false)
+        private void OnClose(bool dialogResult = false)
         {
             if (_dialog is null) return;
             // Setting DialogResult is only allowed on a window shown with ShowDialog, which is how
             // _dialog is always opened.
-            _dialog.DialogResult = dialog;
+            _dialog.DialogResult = dialogResult;
             _dialog.Close();
         }
 

@@ -108,18 +108,18 @@ namespace zalrator.AppLoader.Views
 
             // One tooltip is reused. It is shown on Copy as feedback and removed when the mouse
             // leaves the button.
-            var toolTipCopyTexbox = new ToolTip { Content = fa.hi.R() };
+            var copyToolTip = new ToolTip { Content = fa.hi.R() };
             CopyButton.Click += (s, e) =>
             {
                 Clipboard.SetText(_message);
-                CopyButton.ToolTip = toolTipCopyTexbox;
-                toolTipCopyTexbox.IsOpen = true;
+                CopyButton.ToolTip = copyToolTip;
+                copyToolTip.IsOpen = true;
             };
 
             CopyButton.MouseLeave += (s, e) =>
             {
                 CopyButton.ToolTip = null;
-                toolTipCopyTexbox.IsOpen = false;
+                copyToolTip.IsOpen = false;
             };
         }
 

@@ -62,10 +62,10 @@ namespace zalrator.Revit.Mvvm
         /// <summary>
         /// ApplySort
         /// </summary>
-        /// <typeparam name="A"></typeparam>
+        /// <typeparam name="T"></typeparam>
         /// <param name="collection"></param>
         /// <param name="sortableList"></param>
-        private static void ApplySort<A>(this ObservableCollection<A> collection, List<A> sortableList)
+        private static void ApplySort<T>(this ObservableCollection<T> collection, List<T> sortableList)
         {
             // After step i, positions 0 to i hold the sorted prefix, so each later item is looked
             // for past it, not at an equal item already placed.

@@ -17,7 +17,7 @@ namespace zalrator.AppLoader.Command.Internal
         {
 
             var uiapp = commandData.Application;
-            var i = DateTime.Now.Ticks;
+            var startTicks = DateTime.Now.Ticks;
 
             // This loop only formats strings and discards them, adding work to the timing without
             // output.
@@ -38,9 +38,9 @@ namespace zalrator.AppLoader.Command.Internal
             System.Diagnostics.Trace.WriteLine("Esse uma mensagem.");
             // Ticks are 100 ns, so dividing by 10,000,000 gives seconds; 25,000,000 ticks is 2.5
             // seconds.
-            var s = (DateTime.Now.Ticks - i) * 1.0 / 10000000.0;
-            System.Console.WriteLine("{0} seconds", s);
-            new MessageService().Show($"{s} seconds");
+            var seconds = (DateTime.Now.Ticks - startTicks) * 1.0 / TimeSpan.TicksPerSecond;
+            System.Console.WriteLine("{0} seconds", seconds);
+            new MessageService().Show($"{seconds} seconds");
 
             return Result.Succeeded;
         }

@@ -26,11 +26,11 @@ namespace zalrator.AppLoader.Command.Internal
 
             var solution = new SolutionDotnetService("AppLoaderSolution");
             var solutionPath = "SolutionPath";
-            var list = solution.GetAllProjectByOutput(solutionPath);
-            foreach (var item in list) viewModel.Models.Add(item);
+            var projects = solution.GetAllProjectByOutput(solutionPath);
+            foreach (var item in projects) viewModel.Models.Add(item);
 
-            var list2 = solution.Decode(codeBase);
-            foreach (var item in list2) viewModel.Models.Add(item);
+            var templateOptions = solution.Decode(codeBase);
+            foreach (var item in templateOptions) viewModel.Models.Add(item);
 
             // Runs off the Revit thread and waits one second, so the first project's value is set
             // after the window has been shown; with no project there is nothing to set.

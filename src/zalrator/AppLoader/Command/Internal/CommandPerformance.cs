@@ -28,15 +28,15 @@ namespace zalrator.AppLoader.Command.Internal
             var process = Process.GetCurrentProcess();
 
             int memoryPrivate = 0;
-            PerformanceCounter PC = new PerformanceCounter();
-            PC.CategoryName = "Process";
-            PC.CounterName = "Working Set - Private";
-            PC.InstanceName = process.ProcessName;
+            PerformanceCounter counter = new PerformanceCounter();
+            counter.CategoryName = "Process";
+            counter.CounterName = "Working Set - Private";
+            counter.InstanceName = process.ProcessName;
             // The counter gives bytes, so dividing by 1024 gives KB; 524,288,000 bytes becomes
             // 512,000.
-            memoryPrivate = Convert.ToInt32(PC.NextValue()) / 1024;
-            PC.Close();
-            PC.Dispose();
+            memoryPrivate = Convert.ToInt32(counter.NextValue()) / 1024;
+            counter.Close();
+            counter.Dispose();
 
             Console.WriteLine(memoryPrivate);
             Console.Error.WriteLine(memoryPrivate);

@@ -93,16 +93,16 @@ namespace zalrator.AppLoader.Consoles.Models
             // ShowType.
             if (showTime | showType)
             {
-                var hyphen = "";
-                hyphen += "[";
-                if (showTime) hyphen += DateTime.Now.ToString("HH:mm:ss.ffff");
-                if (showTime & showType) hyphen += " - ";
-                if (showType) hyphen += type;
-                hyphen += "]";
-                hyphen += " ";
+                var prefix = "";
+                prefix += "[";
+                if (showTime) prefix += DateTime.Now.ToString("HH:mm:ss.ffff");
+                if (showTime & showType) prefix += " - ";
+                if (showType) prefix += type;
+                prefix += "]";
+                prefix += " ";
 
-                value = hyphen + value;
-                value = value.Replace(Environment.NewLine, Environment.NewLine + hyphen);
+                value = prefix + value;
+                value = value.Replace(Environment.NewLine, Environment.NewLine + prefix);
             }
             append += value;
             append += Environment.NewLine;

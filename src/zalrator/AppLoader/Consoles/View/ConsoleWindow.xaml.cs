@@ -51,18 +51,18 @@ namespace zalrator.AppLoader.Consoles.View
 
         void AddCloseKeyCommand(Window window)
         {
-            var ctrlW = new CommandBinding(ApplicationCommands.Close, (o, e) =>
+            var commandBindingClose = new CommandBinding(ApplicationCommands.Close, (o, e) =>
             {
                 if (o is Window w)
                 {
                     w.Close();
                 }
             });
-            window.CommandBindings.Add(ctrlW);
+            window.CommandBindings.Add(commandBindingClose);
 
             // Escape raises Close, which the binding above turns into closing the window.
-            var ctrlW2 = new InputBinding(ApplicationCommands.Close, new KeyGesture(System.Windows.Input.Key.Escape));
-            window.InputBindings.Add(ctrlW2);
+            var inputBindingClose = new InputBinding(ApplicationCommands.Close, new KeyGesture(System.Windows.Input.Key.Escape));
+            window.InputBindings.Add(inputBindingClose);
         }
     }
 }

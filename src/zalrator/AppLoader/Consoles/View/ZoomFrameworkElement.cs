@@ -24,15 +24,15 @@ namespace zalrator.AppLoader.Consoles.View
             _element.PreviewMouseDown += ControlMiddleMouseClick;
         }
 
-        private double _initialZoom = DefaultZoom;
+        private double _zoom = DefaultZoom;
 
         private void ControlMiddleMouseClick(object sender, MouseButtonEventArgs e)
         {
             // Preview events run before the text box handles the mouse.
             if (e.ClickCount == 2 && e.MiddleButton == MouseButtonState.Pressed)
             {
-                _initialZoom = DefaultZoom;
-                _element.LayoutTransform = new ScaleTransform(_initialZoom, _initialZoom);
+                _zoom = DefaultZoom;
+                _element.LayoutTransform = new ScaleTransform(_zoom, _zoom);
                 e.Handled = true;
             }
         }
@@ -44,16 +44,16 @@ namespace zalrator.AppLoader.Consoles.View
             {
                 if (e.Delta > 0)
                 {
-                    _initialZoom += ZoomIncrement;
+                    _zoom += ZoomIncrement;
                 }
                 else
                 {
-                    _initialZoom -= ZoomIncrement;
+                    _zoom -= ZoomIncrement;
                 }
 
                 // Example: at 2.0 one more step gives 2.1, which is clamped back to 2.0.
-                _initialZoom = Math.Max(MinimumZoom, Math.Min(MaximumZoom, _initialZoom));
-                _element.LayoutTransform = new ScaleTransform(_initialZoom, _initialZoom);
+                _zoom = Math.Max(MinimumZoom, Math.Min(MaximumZoom, _zoom));
+                _element.LayoutTransform = new ScaleTransform(_zoom, _zoom);
                 // Handled stops the same wheel turn from also scrolling the text.
                 e.Handled = true;
             }

@@ -93,8 +93,7 @@ namespace zalrator.AppLoader.ViewModels.ObjectModel
             }
             if (Comparer is null)
             {
-                IComparer<T> comparer = new SortedObservableCollection<T>.MyComparer();
-                Comparer = comparer;
+                Comparer = new SortedObservableCollection<T>.MyComparer();
             }
         }
 
@@ -144,8 +143,8 @@ namespace zalrator.AppLoader.ViewModels.ObjectModel
                         RemoveItem(oldItem);
                     break;
                 case NotifyCollectionChangedAction.Replace:
-                    foreach (T oldItems in e.OldItems)
-                        RemoveItem(oldItems);
+                    foreach (T oldItem in e.OldItems)
+                        RemoveItem(oldItem);
                     foreach (T newItem in e.NewItems)
                         FilterItem(newItem);
                     break;

@@ -71,29 +71,29 @@ namespace zalrator.AppLoader.Views.Helper
         /// </summary>
         private static void Attach(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var item = d as TreeView;
+            var treeView = d as TreeView;
 
-            if (item != null)
+            if (treeView != null)
             {
                 if ((bool)e.OldValue)
                 {
-                    item.SelectedItemChanged -= OnTreeViewSelectedItemChanged;
+                    treeView.SelectedItemChanged -= OnTreeViewSelectedItemChanged;
                 }
 
                 if ((bool)e.NewValue)
                 {
-                    item.SelectedItemChanged += OnTreeViewSelectedItemChanged;
+                    treeView.SelectedItemChanged += OnTreeViewSelectedItemChanged;
                 }
             }
         }
 
         private static object Attach(DependencyObject d, object baseValue)
         {
-            var item = d as TreeView;
+            var treeView = d as TreeView;
 
-            if (item != null)
+            if (treeView != null)
             {
-                SetAttach(item, true);
+                SetAttach(treeView, true);
             }
             return baseValue;
         }
@@ -104,20 +104,20 @@ namespace zalrator.AppLoader.Views.Helper
         /// </summary>
         private static void SelectedItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var item = d as TreeView;
+            var treeView = d as TreeView;
 
-            if (item != null)
+            if (treeView != null)
             {
-                item.SelectedItemChanged -= OnTreeViewSelectedItemChanged;
-                if (!GetIsUpdating(item))
+                treeView.SelectedItemChanged -= OnTreeViewSelectedItemChanged;
+                if (!GetIsUpdating(treeView))
                 {
                     // Only top-level items are visited, each through its TreeViewItem (the item
                     // itself, or the container generated for a data item); items without a
                     // container yet are skipped. The first match is selected and the loop stops
                     // before the items after it.
-                    foreach (object child in item.Items)
+                    foreach (object child in treeView.Items)
                     {
-                        var childItem = child as TreeViewItem ?? item.ItemContainerGenerator.ContainerFromItem(child) as TreeViewItem;
+                        var childItem = child as TreeViewItem ?? treeView.ItemContainerGenerator.ContainerFromItem(child) as TreeViewItem;
                         if (childItem == null)
                         {
                             continue;
@@ -134,7 +134,7 @@ namespace zalrator.AppLoader.Views.Helper
                     }
                 }
 
-                item.SelectedItemChanged += OnTreeViewSelectedItemChanged;
+                treeView.SelectedItemChanged += OnTreeViewSelectedItemChanged;
             }
         }
 
@@ -144,13 +144,13 @@ namespace zalrator.AppLoader.Views.Helper
         /// </summary>
         private static void OnTreeViewSelectedItemChanged(object sender, RoutedEventArgs e)
         {
-            var item = sender as TreeView;
+            var treeView = sender as TreeView;
 
-            if (item != null)
+            if (treeView != null)
             {
-                SetIsUpdating(item, true);
-                SetSelectedItem(item, item.SelectedItem);
-                SetIsUpdating(item, false);
+                SetIsUpdating(treeView, true);
+                SetSelectedItem(treeView, treeView.SelectedItem);
+                SetIsUpdating(treeView, false);
             }
         }
     }

@@ -51,7 +51,7 @@ namespace zalrator.AppLoader.Views.Utils
             // The list is shared by all windows in the process, and each window stays referenced
             // here until its Closed event fires.
             windowList.Add(window);
-            window.Closed += (sender, EventArgs) =>
+            window.Closed += (sender, e) =>
             {
                 if (sender is Window closedWindow)
                 {
