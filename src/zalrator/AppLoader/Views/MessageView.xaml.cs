@@ -31,13 +31,13 @@ namespace zalrator.AppLoader.Views
                 CopyButton.Visibility = Visibility.Collapsed;
 
             this.message.Text = message;
-            // Kept apart from the TextBlock so Copy and the MessageBox fallback use the text
+            // Kept apart from the TextBox so Copy and the MessageBox fallback use the text
             // passed in.
             _message = message;
         }
 
         /// <summary>
-        /// AutoClose after (miliseconds)
+        /// AutoClose after (milliseconds)
         /// </summary>
         /// <param name="milliseconds"></param>
         public MessageView AutoClose(long milliseconds)
