@@ -109,10 +109,10 @@ namespace zalrator.AppLoader.Services
             using (new CurrentDirectory(folder))
             {
                 var options = NewValues(args);
-                // Placeholders are {0} template, {1} folder, {2} name and {3} options. The options are
-                // not sanitized again because they are already clean, and doing so would remove
-                // their quotes. The script also cds into folder, then makes and enters a subfolder named
-                // name, so the project lands in folder\name.
+                // Placeholders are {0} template, {1} folder, {2} name and {3} options. The
+                // options are not sanitized again because they are already clean, and doing so
+                // would remove their quotes. The script also cds into folder, then makes and
+                // enters a subfolder named name, so the project lands in folder\name.
                 var command = FormatRun(CMD_TEMPLATE_NEW, SanitizeArgument(dotnet), SanitizeArgument(folder), SanitizeArgument(name), options);
                 return cmd.Run(command, false);
             }
